@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members; a placeholder component.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+}
