@@ -32,7 +32,7 @@ public class ItemInfo : MonoBehaviour
                 {
                     // Adds the click blocker to the content so taps inside the label don't reach
                     // the info button underneath.
-                    scrollViewContent.gameObject.AddComponent<BlockClickOnScrollViewContent>();
+                    scrollViewContent.gameObject.AddComponent<ScrollContentClickHandler>();
                 }
             }
         }

@@ -79,7 +79,7 @@ public class MuistiPeliSettings : MonoBehaviour
     public int selectedAmount;
 
 
-    private CardTouchInput cardTouchInput;
+    private MouseJee cardTouchInput;
     private UIManager uiManager;
     private DebugStuff debugStuff;
 
@@ -109,7 +109,7 @@ public class MuistiPeliSettings : MonoBehaviour
         gameDataManager = GetComponent<GameDataManager>();
 
         uiManager = GetComponent<UIManager>();
-        cardTouchInput = GetComponent<CardTouchInput>();
+        cardTouchInput = GetComponent<MouseJee>();
 
         // Clearing a size unlocks the next size button; the button's first child is shown along
         // with the normal icon.

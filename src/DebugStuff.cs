@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members; a placeholder component on the memory game's manager.
+/// </summary>
+public class DebugStuff : MonoBehaviour
+{
+}
