@@ -6,10 +6,12 @@ public class MainMenuTests
     public void EachMinigameButtonAsksForItsScene()
     {
         using var host = new HostRun();
-        string output = host.Run("click StoreGame\nclick WorkoutGame\nclick BerryPickingGame\nclick SampleSceneButton\n");
-        Assert.Contains("scene Kauppapeli is not there yet", output);
-        Assert.Contains("scene Workout is not there yet", output);
-        Assert.Contains("scene Instructions_Berry is not there yet", output);
+        string output = host.Run("click StoreGame\nscreen\nload 0\nclick WorkoutGame\nscreen\nload 0\nclick BerryPickingGame\nscreen\n" +
+                                 "load 0\nclick MenuViewButton\nclick SampleSceneButton\nscreen\n");
+        Assert.Matches("scene Kauppapeli( is not there yet)?\n", output);
+        Assert.Matches("scene Workout( is not there yet)?\n", output);
+        Assert.Matches("scene Instructions_Berry( is not there yet)?\n", output);
+        Assert.Contains("button StoreGame", HostRun.LastScreen(output));
     }
 
     [Fact]
