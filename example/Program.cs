@@ -27,7 +27,7 @@ static class Program
         Engine.AddScene("Kitchen", null);
         Engine.AddScene("Kokoamispeli", null);
         Engine.AddScene("MuistipeliScene", null);
-        Engine.AddScene("Workout", null);
+        Engine.AddScene("Workout", WorkoutScene.Build);
         Engine.AddScene("Instructions_Berry", null);
         Engine.AddScene("BerryPicking", null);
         Engine.Launch(0);
