@@ -147,13 +147,7 @@ namespace UnityEngine
             deltaTime = Step * timeScale;
             time += deltaTime;
 
-            foreach (MonoBehaviour b in Behaviours())
-                if (b.awoken && !b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
-
+            RunStarts();
             fixedAccumulator += deltaTime;
             while (fixedAccumulator >= Step - 1e-6)
             {
@@ -175,6 +169,17 @@ namespace UnityEngine
             Input.EndFrame();
             FlushDestroys();
             if (pendingLoad.HasValue) LoadNow(pendingLoad.Value);
+        }
+
+        /// <summary>Start before a behaviour's first Update (or first thing after a load, before a user sees the scene).</summary>
+        static void RunStarts()
+        {
+            foreach (MonoBehaviour b in Behaviours())
+                if (b.awoken && !b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
         }
 
         // ---- destroying ----
@@ -248,6 +253,8 @@ namespace UnityEngine
             try { buildList[index].build(); }
             finally { building = false; }
             foreach (GameObject root in SceneObjects().Where(g => g.transform.parent == null).ToList()) Wake(root);
+            FlushDestroys();
+            RunStarts();
             FlushDestroys();
         }
 
