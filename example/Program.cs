@@ -25,7 +25,7 @@ static class Program
         Engine.AddScene("Kauppapeli", null);
         Engine.AddScene("Labyrinttipeli", null);
         Engine.AddScene("Kitchen", null);
-        Engine.AddScene("Kokoamispeli", null);
+        Engine.AddScene("Kokoamispeli", Kokoamispeli.Build);
         Engine.AddScene("MuistipeliScene", null);
         Engine.AddScene("Workout", null);
         Engine.AddScene("Instructions_Berry", null);
