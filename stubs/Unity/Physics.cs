@@ -221,7 +221,7 @@ namespace UnityEngine
             return near;
         }
 
-        /// <summary>Finds the pairs that overlap now and reports those that began or ended.</summary>
+        /// <summary>Finds the pairs that overlap now and reports those that ended, then those that began.</summary>
         internal static HashSet<(T, T)> Step<T, TBody>(List<T> colliders, HashSet<(T, T)> before, Func<T, Bounds> bounds,
             Func<T, TBody> body, bool flat, Action<T, T, bool, bool> report) where T : Component where TBody : Component
         {
@@ -235,8 +235,8 @@ namespace UnityEngine
                     if (a.gameObject == b.gameObject || (ra == null && rb == null) || (ra != null && ra == rb)) continue;
                     if (Overlap(boxes[i], boxes[j], flat)) now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
-            foreach ((T a, T b) in now.Where(p => !before.Contains(p)).ToList()) Report(a, b, true, report);
             foreach ((T a, T b) in before.Where(p => !now.Contains(p)).ToList()) Report(a, b, false, report);
+            foreach ((T a, T b) in now.Where(p => !before.Contains(p)).ToList()) Report(a, b, true, report);
             return now;
         }
 
