@@ -24,7 +24,7 @@ static class Program
         Engine.AddScene("SampleScene", SampleScene.Build);
         Engine.AddScene("Kauppapeli", null);
         Engine.AddScene("Labyrinttipeli", null);
-        Engine.AddScene("Kitchen", null);
+        Engine.AddScene("Kitchen", Kitchen.Build);
         Engine.AddScene("Kokoamispeli", null);
         Engine.AddScene("MuistipeliScene", null);
         Engine.AddScene("Workout", null);
@@ -101,7 +101,8 @@ static class Program
     /// <summary>An active object by name or path, as GameObject.Find looks it up.</summary>
     static GameObject Find(string name)
     {
-        GameObject g = GameObject.Find(name);
+        // A name holding '/' (the recipe book's <b>…</b> buttons) is also looked up whole.
+        GameObject g = GameObject.Find(name) ?? Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name);
         if (g == null) Console.WriteLine($"no {name} here");
         return g;
     }

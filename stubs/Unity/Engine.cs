@@ -146,13 +146,7 @@ namespace UnityEngine
             realtime += Step;
             deltaTime = Step * timeScale;
             time += deltaTime;
-
-            foreach (MonoBehaviour b in Behaviours())
-                if (b.awoken && !b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
+            StartAll();
 
             fixedAccumulator += deltaTime;
             while (fixedAccumulator >= Step - 1e-6)
@@ -249,6 +243,18 @@ namespace UnityEngine
             finally { building = false; }
             foreach (GameObject root in SceneObjects().Where(g => g.transform.parent == null).ToList()) Wake(root);
             FlushDestroys();
+            // Unity starts a loaded scene before its first frame takes input, so a typed press never comes before Start.
+            StartAll();
+        }
+
+        static void StartAll()
+        {
+            foreach (MonoBehaviour b in Behaviours())
+                if (b.awoken && !b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
         }
 
         /// <summary>Loads a scene at once, as the player does at launch.</summary>

@@ -53,10 +53,11 @@ namespace UnityEngine.Events
             {
                 if (Object.IsNull(c.target)) continue;
                 object[] args = c.arguments.Length > 0 ? c.arguments : eventArguments;
-                MethodInfo m = c.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(x => x.Name == c.method && x.GetParameters().Length == args.Length)
-                    ?? throw new MissingMethodException(c.target.GetType().Name, c.method);
-                Run(() => m.Invoke(c.target, args));
+                var named = c.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(x => x.Name == c.method);
+                // A method without parameters is called without the event's own, as the inspector's void mode.
+                MethodInfo m = named.FirstOrDefault(x => x.GetParameters().Length == args.Length)
+                    ?? named.FirstOrDefault(x => x.GetParameters().Length == 0) ?? throw new MissingMethodException(c.target.GetType().Name, c.method);
+                Run(() => m.Invoke(c.target, m.GetParameters().Length == 0 ? null : args));
             }
             foreach (Delegate d in listeners.ToList()) Run(() => d.DynamicInvoke(eventArguments));
         }
