@@ -146,7 +146,6 @@ namespace UnityEngine
             realtime += Step;
             deltaTime = Step * timeScale;
             time += deltaTime;
-
             RunStarts();
             fixedAccumulator += deltaTime;
             while (fixedAccumulator >= Step - 1e-6)
