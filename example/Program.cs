@@ -23,7 +23,7 @@ static class Program
 
         Engine.AddScene("SampleScene", SampleScene.Build);
         Engine.AddScene("Kauppapeli", null);
-        Engine.AddScene("Labyrinttipeli", null);
+        Engine.AddScene("Labyrinttipeli", Labyrinttipeli.Build);
         Engine.AddScene("Kitchen", null);
         Engine.AddScene("Kokoamispeli", null);
         Engine.AddScene("MuistipeliScene", null);

@@ -75,10 +75,9 @@ public class BikeLogic : MonoBehaviour
                     timeTrialStopper = true;
                     infoHider = true;
                 }
-                // Scoring runs only once the counter passes 4, while the outer check still lets
-                // the counter reach 5; it adds 5 per NPC still standing plus the time left when
-                // the trial runs.
-                if (floorCounter > 4)
+                // The fifth goal (counter 4) scores: 5 per NPC still standing plus the time left
+                // when the trial runs.
+                if (floorCounter == 4)
                 {
                     for (int i = 0; i < foundObjects.Length; i++)
                     {
@@ -116,8 +115,9 @@ public class BikeLogic : MonoBehaviour
     }
     public void RestartGame()
     {
-        // Time still left reloads the current floor; otherwise the scene at build index 2 reloads.
-        if (startMenu.time >= 0)
+        // Time still left reloads the current floor; otherwise, and on the starting map, which
+        // LevelManager has no entry for, the scene at build index 2 reloads.
+        if (startMenu.time >= 0 && floorCounter >= 0)
         {
             gameOver.gameObject.SetActive(false);
             levelManager.ChangeLevel(floorCounter);
