@@ -12,12 +12,10 @@ static class Labyrinttipeli
         GameObject camera = Camera(14, 0);
         EventSystem();
 
-        // Start runs in hierarchy order, and the order matters: the bike is the first root and
-        // BikeMove comes before BikeLogic on it, so that BikeMove's Start finds "GameOver", "TutorialImg"
-        // and the tip's InfoListScript before BikeLogic's Start hides the panels and TutorialShow's
-        // Start (on the start canvas, a later root) hides the tutorial image. BikeLogic's Start in turn
-        // finds its panels before anything else hides them; StartMenu finds "BellButton" and "monkaS"
-        // in its Awake, before its own Start hides them.
+        // Start runs in hierarchy order, and here the order matters: the bike is the first root, with
+        // BikeMove before BikeLogic, so that BikeMove's Start finds "GameOver", "TutorialImg" and the
+        // tip's InfoListScript while they are still active, before BikeLogic's Start hides the panels
+        // and the start canvas's TutorialShow (a later root) hides the tutorial image in its Start.
         GameObject bike = Obj("Bike", null, 0, 0, 0, "Player");
         Add<Rigidbody2D>(bike, ("gravityScale", 0f));
         Box2D(bike, 2, 1);
@@ -58,13 +56,15 @@ static class Labyrinttipeli
         var startMenu = start.AddComponent<StartMenu>();
         Set(logic, "startMenu", startMenu);
         var tutorialShow = Button("TutorialShow", start, null, null);
-        tutorialShow.onClick.AddPersistentListener(tutorialShow.gameObject.AddComponent<TutorialImageToggle>(), nameof(TutorialImageToggle.Tutorial));
+        var opener = tutorialShow.gameObject.AddComponent<TutorialImageToggle>();
+        tutorialShow.onClick.AddPersistentListener(opener, nameof(TutorialImageToggle.Tutorial));
         var startButton = Button("StartButton", start, startMenu, nameof(StartMenu.StartGame));
         Set(startMenu, "Same3Npcs", Sound(startButton.gameObject, "Same3Npcs"));
         Toggle("Toggle", start, false);
         GameObject tutorial = Panel("TutorialImg", start);
         var tutorialClose = Button("TutorialClose", tutorial, null, null);
-        tutorialClose.onClick.AddPersistentListener(tutorialClose.gameObject.AddComponent<TutorialImageToggle>(), nameof(TutorialImageToggle.TutorialOff));
+        var closer = tutorialClose.gameObject.AddComponent<TutorialImageToggle>();
+        tutorialClose.onClick.AddPersistentListener(closer, nameof(TutorialImageToggle.TutorialOff));
 
         GameObject canvas = Canvas("Canvas");
         Button("BellButton", canvas, bell, nameof(BicycleBell.OnDinkDonkPerformed));
