@@ -28,8 +28,8 @@ static class Program
         Engine.AddScene("Kokoamispeli", null);
         Engine.AddScene("MuistipeliScene", null);
         Engine.AddScene("Workout", null);
-        Engine.AddScene("Instructions_Berry", null);
-        Engine.AddScene("BerryPicking", null);
+        Engine.AddScene("Instructions_Berry", Instructions_Berry.Build);
+        Engine.AddScene("BerryPicking", BerryPicking.Build);
         Engine.Launch(0);
         Engine.Frame();
 
