@@ -3,6 +3,7 @@
 // and plays until nightfall at 600 s. The world runs along x; a click at screen (x, y) lands on the
 // ground at world (x, z = y). The ground's top (y = 0) is the NavMesh; every other box reaches at
 // most 0.8 above it, so a click that meets a trigger first still finds the ground within 1 unit.
+using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -54,9 +55,9 @@ static class BerryPicking
 
         // The bridge's message; its button types it while the game is frozen, then it hides.
         GameObject beginMessage = Panel("BeginMessage", canvas, false);
-        GameObject bridgeMessage = UI("BridgeMessage", beginMessage);
-        bridgeMessage.AddComponent<TMPro.TextMeshProUGUI>().text = "Sillasta puuttuu lankku.";
-        Add<TextTyper>(bridgeMessage, ("textComponent", bridgeMessage.GetComponent<TMPro.TextMeshProUGUI>()));
+        TextMeshProUGUI bridgeText = Text("BridgeMessage", beginMessage, "Sillasta puuttuu lankku.");
+        GameObject bridgeMessage = bridgeText.gameObject;
+        Add<TextTyper>(bridgeMessage, ("textComponent", bridgeText));
         var bridgeTyper = bridgeMessage.AddComponent<BridgeTextTyper>();
         Button("TypeBridgeMessageButton", bridgeMessage, bridgeTyper, nameof(BridgeTextTyper.StartTyping), "Sillasta puuttuu lankku.");
 
