@@ -26,7 +26,7 @@ static class Program
         Engine.AddScene("Labyrinttipeli", null);
         Engine.AddScene("Kitchen", null);
         Engine.AddScene("Kokoamispeli", null);
-        Engine.AddScene("MuistipeliScene", null);
+        Engine.AddScene("MuistipeliScene", MuistipeliScene.Build);
         Engine.AddScene("Workout", null);
         Engine.AddScene("Instructions_Berry", null);
         Engine.AddScene("BerryPicking", null);

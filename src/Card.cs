@@ -7,8 +7,12 @@ public class Card : MonoBehaviour
 {
     public bool isFlipped;
 
+    // The card's picture, a child object shown only while the card is turned face up.
+    public GameObject face;
+
     public void Flip()
     {
         isFlipped = !isFlipped;
+        face.SetActive(isFlipped);
     }
 }

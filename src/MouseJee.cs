@@ -67,8 +67,8 @@ public class MouseJee : MonoBehaviour
                             firstFlippedCard.GetComponentInParent<Animation>().Play("die");
                             secondFlippedCard.GetComponentInParent<Animation>().Play("die");
 
-                            // The win check compares against selectedAmount, so matchAmount must
-                            // be reset elsewhere before a new board starts.
+                            // The win check compares against selectedAmount; SpawnPairs resets
+                            // matchAmount for each new board.
                             if (matchAmount == muistiPeliSettings.selectedAmount)
                             {
                                 uiManager.UpdateMatchText();

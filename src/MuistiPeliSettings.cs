@@ -253,6 +253,9 @@ public class MuistiPeliSettings : MonoBehaviour
         }
         spawnedObjects.Clear();
 
+        // A new board starts with no pairs found, as MouseJee's win check needs.
+        cardTouchInput.matchAmount = 0;
+
         // Each prefab in pairs is one distinct pair, so the array needs at least selectedAmount
         // entries.
         if (pairs.Length < selectedAmount)

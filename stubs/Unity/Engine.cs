@@ -147,12 +147,7 @@ namespace UnityEngine
             deltaTime = Step * timeScale;
             time += deltaTime;
 
-            foreach (MonoBehaviour b in Behaviours())
-                if (b.awoken && !b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
+            StartNew();
 
             fixedAccumulator += deltaTime;
             while (fixedAccumulator >= Step - 1e-6)
@@ -175,6 +170,16 @@ namespace UnityEngine
             Input.EndFrame();
             FlushDestroys();
             if (pendingLoad.HasValue) LoadNow(pendingLoad.Value);
+        }
+
+        static void StartNew()
+        {
+            foreach (MonoBehaviour b in Behaviours())
+                if (b.awoken && !b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
         }
 
         // ---- destroying ----
@@ -249,6 +254,8 @@ namespace UnityEngine
             finally { building = false; }
             foreach (GameObject root in SceneObjects().Where(g => g.transform.parent == null).ToList()) Wake(root);
             FlushDestroys();
+            // Unity runs the new scene's Start before any input reaches it, so a host command after the load finds it started.
+            StartNew();
         }
 
         /// <summary>Loads a scene at once, as the player does at launch.</summary>

@@ -53,10 +53,13 @@ namespace UnityEngine.Events
             {
                 if (Object.IsNull(c.target)) continue;
                 object[] args = c.arguments.Length > 0 ? c.arguments : eventArguments;
-                MethodInfo m = c.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(x => x.Name == c.method && x.GetParameters().Length == args.Length)
+                MethodInfo[] named = c.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(x => x.Name == c.method).ToArray();
+                // A method without parameters ignores the event's argument, as Unity's void calls do.
+                MethodInfo m = named.FirstOrDefault(x => x.GetParameters().Length == args.Length)
+                    ?? named.FirstOrDefault(x => x.GetParameters().Length == 0)
                     ?? throw new MissingMethodException(c.target.GetType().Name, c.method);
-                Run(() => m.Invoke(c.target, args));
+                Run(() => m.Invoke(c.target, m.GetParameters().Length == 0 ? null : args));
             }
             foreach (Delegate d in listeners.ToList()) Run(() => d.DynamicInvoke(eventArguments));
         }
