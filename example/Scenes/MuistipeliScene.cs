@@ -24,7 +24,8 @@ static class MuistipeliScene
         manager.AddComponent<GameDataManager>();
         manager.AddComponent<DebugStuff>();
 
-        // Two points per card; the cards' sizes at each board's scale fit between the points.
+        // Each size has its own pair prefabs, and a layout of two points per card spaced so that the cards,
+        // at the scale IncreaseCardScale gives that size, do not overlap.
         Set(settings, "tutorialPair", Pairs("Tutorial", 2));
         Set(settings, "fourPairs", Pairs("Four", 4));
         Set(settings, "sixPairs", Pairs("Six", 6));
