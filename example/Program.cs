@@ -26,7 +26,7 @@ static class Program
         Engine.AddScene("Labyrinttipeli", Labyrinttipeli.Build);
         Engine.AddScene("Kitchen", Kitchen.Build);
         Engine.AddScene("Kokoamispeli", Kokoamispeli.Build);
-        Engine.AddScene("MuistipeliScene", null);
+        Engine.AddScene("MuistipeliScene", MuistipeliScene.Build);
         Engine.AddScene("Workout", WorkoutScene.Build);
         Engine.AddScene("Instructions_Berry", Instructions_Berry.Build);
         Engine.AddScene("BerryPicking", BerryPicking.Build);
