@@ -22,7 +22,7 @@ static class Program
         UnityEngine.Random.InitState(seed);
 
         Engine.AddScene("SampleScene", SampleScene.Build);
-        Engine.AddScene("Kauppapeli", null);
+        Engine.AddScene("Kauppapeli", Kauppapeli.Build);
         Engine.AddScene("Labyrinttipeli", null);
         Engine.AddScene("Kitchen", null);
         Engine.AddScene("Kokoamispeli", null);

@@ -80,8 +80,8 @@ public class Counter : MonoBehaviour
             correctWeight = false;
         }
 
-        // Accepts ages 18 to 120 but the inner branches only cover up to 119, so 120 keeps the
-        // previous correctAge.
+        // Accepts ages 18 to 120; the inner branches split it at 64 and together cover the same
+        // range.
         if (age > 17 && age < 121)
         {
             if (age > 17 && age < 64)
@@ -96,7 +96,7 @@ public class Counter : MonoBehaviour
                     UI.proteinText.text = proteinNeedText.text;
                 }
                 
-            } else if (age > 63 && age < 120) {
+            } else if (age > 63 && age < 121) {
                 // Here correctAge is set only when weight is valid, unlike the younger branch.
                 if (correctWeight)
                 {
