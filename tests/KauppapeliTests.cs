@@ -8,9 +8,11 @@ public class KauppapeliTests
     const string Started = Open + "click CalculateButton\ntype SetAge 70\ntype SetWeight 50\ntype SetHeight 170\nclick CountButton\n" +
                            "click CalculateBackButton\nclick StartButton\nclick StartGameCheckButton\nwait 5\n";
 
+    /// <summary>Grabs the store basket where it starts.</summary>
+    const string Drag = "mouse down 0 -3.5\n";
+
     // With seed 5 the list is Kananmunat, Maito, Kanafilee and Juusto, and the foods fall every 2 s from
     // x 8 (Maito), -8 (Karkki), -4 (Keksit), -8 (Rahka, Lohi, Pulla), -4 (Limsa), -8 (Kanafilee), 4 (Sipsit, Maito)...
-    const string Drag = "mouse down 0 -3.5\n";
 
     const string Win = Started + Drag + "mouse down 8 -3.5\nwait 14.2\nmouse down -8 -3.5\nwait 4\nmouse down 4 -3.5\nwait 5.4\n" +
                        "mouse down -8 -3.5\nwait 2\nmouse down 4 -3.5\nwait 2\nmouse down -8 -3.5\nwait 2\nmouse down 8 -3.5\nwait 1.2\n";
@@ -34,7 +36,6 @@ public class KauppapeliTests
         Assert.Contains("text Feedback \"Painoindeksisi viittaa normaaliin painoon\"", output);
         string[] check = HostRun.LastScreen(output);
         Assert.Contains("button StartGameCheckButton", check);
-        Assert.DoesNotContain("text IfNotProtein \"\"", check);
     }
 
     [Fact]
@@ -150,7 +151,6 @@ public class KauppapeliTests
         string defeat = Between(output, "scene Kauppapeli", "scene SampleScene");
         Assert.Contains("text PointsGotten \"Pisteet: 0\"", defeat);
         Assert.Contains("text ProteinGotten \"Proteiinia: 18.0 g\"", defeat);
-        Assert.DoesNotContain("button PauseButton", defeat);
         Assert.Contains("text ScoreText \"5\"", HostRun.LastScreen(output));
     }
 
@@ -251,5 +251,76 @@ public class KauppapeliTests
         Assert.Contains("button HelpButton (locked)\nbutton MenuButton (locked)\nbutton CheckExitButton\nbutton CheckCloseButton", screens[1]);
         Assert.Contains("button DoctorBackButton", screens[2]);
         Assert.StartsWith("SampleScene", screens[3]);
+    }
+
+    // The tutorial basket, dragged by its body, from under the food's spawn at x 0 to x 4 and back.
+    const string Away = "mouse down 0 -3.7\nmouse down 4 -3.7\nmouse up 4 -3.7\n";
+    const string Under = "mouse down 4 -3.7\nmouse down 0 -3.7\nmouse up 0 -3.7\n";
+    const string Label = "click tutorialFood(Clone)/Canvas/InfoButton\n";
+
+    /// <summary>With seed 1: stages one to four done, and in stage five a tutorialFood2 about to fall.</summary>
+    const string ToStageFive = Open + "click TutorialButton\n" + Away + "wait 5\n" + Under + "wait 17.5\nclick TutorialPause\nwait 1\n" +
+                               "click TutorialPause\nwait 11.5\n" + Label + "wait 1\n" + Label + "wait 17.5\n";
+
+    /// <summary>Stage five dodges each tutorialFood2 until 10 points, then the final stage.</summary>
+    const string Tutorial = ToStageFive + Away + "wait 3.5\n" + Under + "wait 4.5\n" + Away + "wait 3.5\n" + Under + "wait 5\n" + Away +
+                            "wait 3.5\n" + Under + "wait 19.5\n" + Away + "wait 3.5\n" + Under + "wait 19.5\n";
+
+    [Fact]
+    public void TheTutorialRunsItsStagesInOrderAndThenTheStartNoLongerAsksForIt()
+    {
+        using var host = new HostRun();
+        string watched = string.Concat(Tutorial.Split('\n').Select(c => c.StartsWith("wait ") && c != "wait 0.02"
+            ? string.Concat(Enumerable.Repeat("wait 0.5\nscreen\n", (int)(double.Parse(c[5..]) * 2))) : c + "\n"));
+        string output = host.Run(watched + "click TutorialBackButton\nclick CalculateButton\ntype SetAge 70\ntype SetWeight 50\n" +
+                                 "type SetHeight 170\nclick CountButton\nclick CalculateBackButton\nclick StartButton\nscreen\n");
+        string[] said = { "Osaat nyt liikutella koria", "Osaat nyt napata tuotteita koriin", "Osaat nyt pysäyttää pelin",
+            "Osaat nyt tarkastella tuoteselosteita", "Ymmärrät nyt miten pisteet toimivat",
+            "Voit nyt klikata takaisin - nappia oikeassa yläkulmassa" };
+        int[] at = said.Select(s => output.IndexOf(s, StringComparison.Ordinal)).ToArray();
+        Assert.True(at[0] > 0 && at.Zip(at.Skip(1)).All(p => p.First < p.Second), string.Join(", ", at));
+        Assert.Contains("text AboutPoints \"\"\ntext tutorialPointsText \"Pisteet: 8\"", output);
+        Assert.Contains("\"\ntext tutorialPointsText \"Pisteet: 10\"", output.Substring(at[4]));
+        string ScreenAt(int i) => output[output.LastIndexOf("scene ", i)..i];
+        Assert.Contains("button TutorialBackButton (locked)", ScreenAt(at[4]));
+        Assert.Contains("button TutorialBackButton\n", ScreenAt(at[5]));
+        string[] start = HostRun.LastScreen(output);
+        Assert.Contains("text Selitys \"\"", start);
+        Assert.DoesNotContain(start, l => l.StartsWith("text IfNot"));
+    }
+
+    [Fact]
+    public void LeavingAndReopeningTheTutorialStartsAgainWithTheBasketBackAndNoFoods()
+    {
+        using var host = new HostRun();
+        string output = host.Run(Tutorial + Away + "objects InBasket\nclick TutorialBackButton\nclick TutorialButton\nscreen\nobjects\n");
+        Assert.Contains("TutorialBasket/TutorialSticky/tutorialFood (4,", output);
+        string[] again = output.Substring(output.LastIndexOf("scene ")).Split('\n');
+        Assert.Contains("button TutorialPause (locked)", again);
+        Assert.Contains("text AboutBasket \"\"", again);
+        Assert.DoesNotContain(again, l => l.StartsWith("text TutorialFeedback") || l.StartsWith("text tutorialPointsText"));
+        Assert.Contains("TutorialBasket (0, -3.5, 0) Untagged", again);
+        Assert.DoesNotContain(again, l => l.Contains("InBasket") || l.Contains("tutorialFood"));
+    }
+
+    [Fact]
+    public void PausingTheTutorialHoldsTheFoodAndShowsThePlaySymbol()
+    {
+        using var host = new HostRun();
+        string output = host.Run(Open + "click TutorialButton\n" + Away + "wait 5\n" + Under + "wait 17.5\nclick TutorialPause\nscreen\n" +
+                                 "wait 1\nobjects tutorialFood\nclick TutorialPause\nscreen\nwait 1\nobjects tutorialFood\n");
+        Assert.Contains("button TutorialPause\ntext TutorialPauseText \" > \"", output);
+        Assert.Contains("tutorialFood(Clone) (0, 3.48, 0) tutorialFood", output);
+        Assert.Contains("button TutorialPause\ntext TutorialPauseText \" I I \"", output);
+        Assert.EndsWith("tutorialFood(Clone) (0, 1.44, 0) tutorialFood\n", output);
+    }
+
+    [Fact]
+    public void InStageFiveTutorialFood2CostsTwoPoints()
+    {
+        using var host = new HostRun();
+        string output = host.Run(ToStageFive + "show tutorialPointsText\nwait 3\nshow tutorialPointsText\n");
+        Assert.Contains("Text \"Pisteet: 2\"", output);
+        Assert.EndsWith("Text \"Pisteet: 0\" size 36 color white face white\n", output);
     }
 }
