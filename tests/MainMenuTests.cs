@@ -3,15 +3,18 @@ using Xunit;
 public class MainMenuTests
 {
     [Fact]
-    public void EachMinigameButtonAsksForItsScene()
+    public void EachMinigameButtonLoadsItsSceneAndTheMapAndPointsShowOnlyInTheMenu()
     {
         using var host = new HostRun();
-        string output = host.Run("click StoreGame\nscreen\nload 0\nclick WorkoutGame\nscreen\nload 0\nclick BerryPickingGame\nscreen\n" +
-                                 "load 0\nclick MenuViewButton\nclick SampleSceneButton\nscreen\n");
-        Assert.Matches("scene Kauppapeli( is not there yet)?\n", output);
-        Assert.Matches("scene Workout( is not there yet)?\n", output);
-        Assert.Matches("scene Instructions_Berry( is not there yet)?\n", output);
+        string output = host.Run("click StoreGame\nscreen\nload 0\nclick BuildingGame\nscreen\nload 0\nclick CookingGame\nscreen\n" +
+                                 "load 0\nclick BicycleGame\nscreen\nload 0\nclick MemoryGame\nscreen\nload 0\nclick WorkoutGame\nscreen\n" +
+                                 "load 0\nclick BerryPickingGame\nscreen\nload 0\nclick MenuViewButton\nclick SampleSceneButton\nscreen\n");
+        string[] scenes = output.Split('\n').Where(line => line.StartsWith("scene ")).ToArray();
+        Assert.Equal(new[] { "scene Kauppapeli", "scene Kokoamispeli", "scene Kitchen", "scene Labyrinttipeli", "scene MuistipeliScene",
+                             "scene Workout", "scene Instructions_Berry", "scene SampleScene" }, scenes);
         Assert.Contains("button StoreGame", HostRun.LastScreen(output));
+        Assert.Contains("text ScoreText \"0\"", HostRun.LastScreen(output));
+        Assert.DoesNotContain("ScoreText", output.Substring(0, output.LastIndexOf("scene SampleScene")));
     }
 
     [Fact]
