@@ -8,8 +8,6 @@ namespace UnityEngine.AI
     public struct NavMeshHit
     {
         public Vector3 position { get; internal set; }
-        public float distance { get; internal set; }
-        public bool hit { get; internal set; }
     }
 
     public static class NavMesh
@@ -25,7 +23,7 @@ namespace UnityEngine.AI
                 .Select(b => new Vector3(Mathf.Clamp(sourcePosition.x, b.min.x, b.max.x), b.max.y, Mathf.Clamp(sourcePosition.z, b.min.z, b.max.z)))
                 .Where(p => Vector3.Distance(p, sourcePosition) <= maxDistance).OrderBy(p => Vector3.Distance(p, sourcePosition)).ToList();
             if (points.Count == 0) return false;
-            hit = new NavMeshHit { position = points[0], distance = Vector3.Distance(points[0], sourcePosition), hit = true };
+            hit = new NavMeshHit { position = points[0] };
             return true;
         }
     }
@@ -36,7 +34,7 @@ namespace UnityEngine.AI
         public float stoppingDistance;
         public Vector3 destination { get; private set; }
         public bool pathPending => false;
-        public bool hasPath { get; private set; }
+        bool hasPath;
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
 
         public bool SetDestination(Vector3 target)

@@ -78,7 +78,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, isStatic = source.isStatic };
+            var copy = new GameObject(source.name) { tag = source.tag, isStatic = source.isStatic };
             copy.activeSelfFlag = source.activeSelfFlag;
             map[source] = copy;
             if (source.transform is RectTransform)

@@ -83,7 +83,6 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c) => Wake(c.gameObject);
         internal static void Instantiated(GameObject root) => Wake(root);
-        internal static void EnabledChanged(Behaviour b) { }
 
         internal static void ActiveChanged(GameObject g, bool active)
         {

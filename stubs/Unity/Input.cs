@@ -27,7 +27,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => touches[index];
         public static bool GetMouseButtonDown(int button) => button == 0 && pressedThisFrame;
         public static bool GetMouseButtonUp(int button) => button == 0 && releasedThisFrame;
-        public static bool GetMouseButton(int button) => button == 0 && held;
 
         /// <summary>Host: presses or releases mouse button 0 at a screen point.</summary>
         public static void SetMouse(bool down, Vector2 position)

@@ -70,7 +70,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get => tagName; set => tagName = value; }
         public bool CompareTag(string t) => tagName == t;
-        public int layer { get; set; }
         /// <summary>Static geometry; the stand-in's NavMesh is baked from it (see NavMesh).</summary>
         public bool isStatic { get; set; }
         public bool activeSelf => activeSelfFlag;
@@ -170,7 +169,7 @@ namespace UnityEngine
         public bool enabled
         {
             get => enabledFlag;
-            set { if (enabledFlag != value) { enabledFlag = value; Engine.EnabledChanged(this); } }
+            set => enabledFlag = value;
         }
         public bool isActiveAndEnabled => enabledFlag && go.activeInHierarchy;
     }

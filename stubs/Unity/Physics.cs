@@ -97,23 +97,18 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -121,8 +116,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics2D
@@ -137,7 +130,7 @@ namespace UnityEngine
                 c => c.bounds, c => c.attachedRigidbody, true, (self, other, trigger, enter) =>
                 {
                     string message = (trigger ? "OnTrigger" : "OnCollision") + (enter ? "Enter2D" : "Exit2D");
-                    object argument = trigger ? other : new Collision2D { collider = other, otherCollider = self };
+                    object argument = trigger ? other : new Collision2D { collider = other };
                     Contacts.Send(self.gameObject, self.attachedRigidbody?.gameObject, message, argument);
                 });
         }
@@ -149,8 +142,7 @@ namespace UnityEngine
             var hits = Contacts.Active<Collider2D>().Where(c => c.enabled)
                 .Select(c => (c, distance: Contacts.Cast(ray, c.bounds, true))).Where(h => h.distance >= 0).ToList();
             if (hits.Count == 0) return default;
-            var best = hits.OrderBy(h => h.distance).ThenByDescending(h => h.c.gameObject.GetInstanceID()).First();
-            return new RaycastHit2D { collider = best.c, point = origin + (Vector2)(ray.direction * best.distance) };
+            return new RaycastHit2D { collider = hits.OrderBy(h => h.distance).ThenByDescending(h => h.c.gameObject.GetInstanceID()).First().c };
         }
     }
 
@@ -171,14 +163,14 @@ namespace UnityEngine
         }
 
         /// <summary>The nearest box that the ray meets, triggers included as in Unity.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default;
             var hits = Contacts.Active<Collider>().Where(c => c.enabled)
-                .Select(c => (c, distance: Contacts.Cast(ray, c.bounds, false))).Where(h => h.distance >= 0 && h.distance <= maxDistance).ToList();
+                .Select(c => (c, distance: Contacts.Cast(ray, c.bounds, false))).Where(h => h.distance >= 0).ToList();
             if (hits.Count == 0) return false;
             var best = hits.OrderBy(h => h.distance).First();
-            hitInfo = new RaycastHit { collider = best.c, distance = best.distance, point = ray.origin + ray.direction * best.distance };
+            hitInfo = new RaycastHit { collider = best.c, point = ray.origin + ray.direction * best.distance };
             return true;
         }
     }

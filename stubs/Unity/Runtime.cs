@@ -12,7 +12,6 @@ namespace UnityEngine
         /// <summary>Step × timeScale; inside FixedUpdate the fixed step.</summary>
         public static float deltaTime => Engine.inFixedStep ? Engine.Step : Engine.deltaTime;
         public static float time => (float)Engine.time;
-        public static float realtimeSinceStartup => (float)Engine.realtime;
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
     }
 

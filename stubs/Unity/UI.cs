@@ -32,8 +32,6 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string method, params object[] arguments) =>
             calls.Add(new Call { target = target, method = method, arguments = arguments });
 
-        public void RemoveAllListeners() => listeners.Clear();
-
         /// <summary>The bound methods, as "Type.Method".</summary>
         public IEnumerable<string> Bindings => calls.Select(c => $"{c.target.GetType().Name}.{c.method}");
 
@@ -232,7 +230,6 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
 
         public SliderEvent onValueChanged = new SliderEvent();
-        public bool wholeNumbers;
         [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
 
         public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
@@ -243,7 +240,6 @@ namespace UnityEngine.UI
         void Set(float input)
         {
             float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (wholeNumbers) v = Mathf.Round(v);
             if (v == m_Value) return;
             m_Value = v;
             onValueChanged.Invoke(v);
