@@ -117,12 +117,9 @@ static class Program
 
     static void Click(string name)
     {
-        GameObject g = Find(name);
-        if (g == null) return;
-        Selectable control = (Selectable)g.GetComponent<Button>() ?? g.GetComponent<Toggle>();
-        if (control == null) Console.WriteLine($"{name} is not a button or a toggle");
-        else if (!control.IsPressable()) Console.WriteLine($"{name} is locked");
-        else ((IPointerClickHandler)control).OnPointerClick(new PointerEventData { pointerEnter = g });
+        Selectable control = Control<Selectable>(name);
+        if (control is IPointerClickHandler clickable) clickable.OnPointerClick(new PointerEventData { pointerEnter = control.gameObject });
+        else if (control != null) Console.WriteLine($"{name} is not a button or a toggle");
     }
 
     /// <summary>The scene's name, then every text, button, toggle, slider and input field a user sees.</summary>

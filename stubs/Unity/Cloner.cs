@@ -62,16 +62,10 @@ namespace UnityEngine
             Transform rt = root.transform;
             if (position.HasValue)
             {
-                rt.SetParent(parent, false);
                 rt.position = position.Value;
                 rt.rotation = rotation.Value;
             }
-            else if (parent != null) rt.SetParent(parent, false);
-            else
-            {
-                rt.localPosition = source.transform.position;
-                rt.localRotation = source.transform.rotation;
-            }
+            else rt.SetParent(parent, false);
             Engine.Instantiated(root);
             return (T)map[original];
         }

@@ -21,8 +21,6 @@ namespace UnityEngine
         /// <summary>The fixed length of one frame in seconds.</summary>
         public const float Step = 0.02f;
 
-        /// <summary>Where the lines a user sees or hears go (a sound starts, a scene is missing).</summary>
-        public static Action<string> Output = Console.WriteLine;
         public static bool QuitRequested { get; internal set; }
 
         static readonly List<(string name, Action build)> buildList = new List<(string, Action)>();
@@ -39,7 +37,8 @@ namespace UnityEngine
         internal static bool inFixedStep;
         internal static int frameCount;
 
-        internal static void Say(string line) => Output(line);
+        /// <summary>A line a user sees or hears (a sound starts, a scene is missing).</summary>
+        internal static void Say(string line) => Console.WriteLine(line);
 
         /// <summary>Adds a scene to the build list; a null builder is a scene that is not there yet.</summary>
         public static void AddScene(string name, Action build) => buildList.Add((name, build));
@@ -246,7 +245,7 @@ namespace UnityEngine
             foreach (GameObject root in objects.Where(g => g.transform.parent == null && !g.keptOnLoad && !g.isPrefab).ToList())
                 DestroyNow(root);
             objects.RemoveAll(g => g.isPrefab);
-            activeScene = new Scene(buildList[index].name, index);
+            activeScene = new Scene(buildList[index].name);
             building = true;
             try { buildList[index].build(); }
             finally { building = false; }
@@ -347,7 +346,7 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour owner, string method, float delay) => invokes.Add((owner, method, time + delay));
 
         internal static void CancelInvokes(MonoBehaviour owner, string method) =>
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
 
         static void RunInvokes()
         {

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
-        public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
 
@@ -41,9 +40,8 @@ namespace UnityEngine
         /// <summary>Host: one finger; it also drives the mouse, as on a phone.</summary>
         public static void SetTouch(TouchPhase phase, Vector2 position)
         {
-            Vector2 last = touches.Count > 0 ? touches[0].position : position;
             touches.Clear();
-            touches.Add(new Touch { fingerId = 0, position = position, deltaPosition = position - last, phase = phase });
+            touches.Add(new Touch { fingerId = 0, position = position, phase = phase });
             if (phase == TouchPhase.Began) SetMouse(true, position);
             else if (phase == TouchPhase.Ended || phase == TouchPhase.Canceled) SetMouse(false, position);
             else mousePosition = position;

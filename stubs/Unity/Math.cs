@@ -138,7 +138,6 @@ namespace UnityEngine
         public static Color red => new Color(1, 0, 0);
         public static Color green => new Color(0, 1, 0);
         public static Color white => new Color(1, 1, 1);
-        public static Color black => new Color(0, 0, 0);
         public static bool operator ==(Color p, Color q) =>
             MathF.Abs(p.r - q.r) + MathF.Abs(p.g - q.g) + MathF.Abs(p.b - q.b) + MathF.Abs(p.a - q.a) < 1e-3f;
         public static bool operator !=(Color p, Color q) => !(p == q);
@@ -150,7 +149,6 @@ namespace UnityEngine
             if (this == red) return "red";
             if (this == green) return "green";
             if (this == white) return "white";
-            if (this == black) return "black";
             return string.Format(CultureInfo.InvariantCulture, "rgba({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", r, g, b, a);
         }
     }

@@ -23,8 +23,7 @@ namespace UnityEngine
 
     public class AudioClip : Asset
     {
-        public float length;
-        public AudioClip(string name, float length = 1f) : base(name) { this.length = length; }
+        public AudioClip(string name) : base(name) { }
     }
 
     public class AudioSource : Behaviour
@@ -86,7 +85,6 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public string currentState { get; private set; } = "";
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void Play(string stateName) => currentState = stateName;
 
         public override string Describe() =>

@@ -32,12 +32,9 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Engine.QueueDestroy(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.KeepOnLoad(target);
 
-        public static T Instantiate<T>(T original) where T : Object => Cloner.Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Clone(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Cloner.Clone(original, null, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Cloner.Clone(original, parent, position, rotation);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T FindAnyObjectByType<T>() where T : Object => FindObjectOfType<T>();
@@ -53,8 +50,6 @@ namespace UnityEngine
         internal bool isPrefab, keptOnLoad;
         string tagName = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>Listing typeof(RectTransform) makes a UI object, as in Unity.</summary>
         public GameObject(string name, params Type[] components)
         {
@@ -63,7 +58,6 @@ namespace UnityEngine
             t.go = this;
             this.components.Add(t);
             Engine.Register(this);
-            foreach (Type type in components.Where(c => c != typeof(RectTransform))) AddComponent(type);
         }
 
         public Transform transform => (Transform)components[0];
@@ -96,7 +90,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
@@ -182,7 +175,6 @@ namespace UnityEngine
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
-        public void CancelInvoke() => Engine.CancelInvokes(this, null);
     }
 
     public class ScriptableObject : Object { }

@@ -75,9 +75,8 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        [NonSerialized] internal Vector3? moveTo;
-        public void MovePosition(Vector3 target) => moveTo = target;
 
+        /// <summary>A force or an acceleration adds over one step; an impulse or a velocity change at once (mass 1).</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
@@ -88,9 +87,7 @@ namespace UnityEngine
 
         internal void Integrate()
         {
-            if (moveTo.HasValue) transform.position = moveTo.Value;
-            else if (!isKinematic) transform.position += velocity * Engine.Step;
-            moveTo = null;
+            if (!isKinematic) transform.position += velocity * Engine.Step;
         }
     }
 

@@ -64,7 +64,6 @@ namespace UnityEngine
             return false;
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         /// <summary>Walks a path of child names; inactive children count too.</summary>

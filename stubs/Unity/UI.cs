@@ -232,7 +232,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
         /// <summary>Clamped to the range; a change calls onValueChanged.</summary>
         public float value { get => m_Value; set => Set(value); }
@@ -245,13 +244,10 @@ namespace UnityEngine.UI
             onValueChanged.Invoke(v);
         }
 
-        public override string Describe() => $"Slider {value} of {minValue}..{maxValue}";
+        public override string Describe() => $"Slider {value} of {m_MinValue}..{maxValue}";
     }
 
-    public class Scrollbar : Selectable
-    {
-        public float value;
-    }
+    public class Scrollbar : Selectable { }
 
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
     {

@@ -14,7 +14,6 @@ namespace UnityEngine.Video
             this.frameCount = frameCount;
             this.frameRate = frameRate;
         }
-        public double length => frameRate > 0 ? frameCount / frameRate : 0;
     }
 
     public class VideoPlayer : Behaviour, ITicking
