@@ -32,7 +32,7 @@ public class BackWheelStick : MonoBehaviour
     }
     void OnTriggerExit2D(Collider2D other)
     {
-        if (other.CompareTag("Wheel") && isAttached)
+        if (other.CompareTag("Wheel") && isAttached && other.transform.parent == transform.parent)
         {
             isAttached = false;
             backWheelText.color = Color.red;

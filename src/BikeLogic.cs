@@ -89,10 +89,11 @@ public class BikeLogic : MonoBehaviour
                         currentPoints += startMenu.time;
                     }
                 }
-                // The fifth goal (counter 4) ends the game and unlocks the time trial through
-                // PlayerWinsGame.
+                // The fifth goal (counter 4) ends the game, stops the timer and unlocks the time
+                // trial through PlayerWinsGame.
                 if (floorCounter == 4)
                 {
+                    timeTrialStopper = true;
                     crowdCheer.Play();
                     gameCompleted.gameObject.SetActive(true);
                     startMenu.PlayerWinsGame();

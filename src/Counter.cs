@@ -97,10 +97,9 @@ public class Counter : MonoBehaviour
                 }
                 
             } else if (age > 63 && age < 121) {
-                // Here correctAge is set only when weight is valid, unlike the younger branch.
+                correctAge = true;
                 if (correctWeight)
                 {
-                    correctAge = true;
                 // Example: 70 kg at 1.2 g/kg gives 84.00 - 84.20 g per day.
                 proteinNeedMin = weight * proteinRecommedationElderly;
                 proteinNeedMax = proteinNeedMin + 0.2f;
@@ -114,7 +113,7 @@ public class Counter : MonoBehaviour
             correctAge = false;
         }
 
-        if (height > 70 && height < 250)
+        if (height >= 70 && height <= 250)
         {
             correctHeight = true;
             if (correctWeight)

@@ -32,7 +32,7 @@ public class FrontWheelStick : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D other)
     {
-        if (other.CompareTag("Wheel") && isAttached)
+        if (other.CompareTag("Wheel") && isAttached && other.transform.parent == transform.parent)
         {
             frontWheelText.color = Color.red;
             // Releasing to null unparents the wheel entirely rather than restoring any earlier

@@ -23,4 +23,10 @@ public class ScoreGetter : MonoBehaviour
         scoreText.text = GameDataManager.LoadInt("Score").ToString();
         
     }
+
+    // The menu's own Score is destroyed as a duplicate after a return, so reset the kept one.
+    public void ResetScore()
+    {
+        Score.instance.ResetScore();
+    }
 }

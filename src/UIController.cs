@@ -235,12 +235,12 @@ public class UIController : MonoBehaviour
             listButton.SetActive(false);
             returnBasketButton.SetActive(false);
         }
-        else if (basketScript.commonObjects.Length == 4 && victoryCanvasIsOn == false && checking == false)
+        else if (basketScript.commonObjects.Length == 4 && victoryCanvasIsOn == false && checking == false && gameWon == false)
         {
             // The win is reached when basketScript.commonObjects holds exactly four entries. It is
-            // not checked while a check canvas is open (checking) or once the victory canvas is
-            // flagged on. The canvas appears 0.5 s later, but gameOn and gameWon are set right
-            // away.
+            // not checked while a check canvas is open (checking), once the victory canvas is
+            // flagged on or once the run is won, so the victory is queued once. The canvas appears
+            // 0.5 s later, but gameOn and gameWon are set right away.
             Invoke("ShowVictoryCanvas", 0.5f);
             gameOn = false;
             gameWon = true;
@@ -262,13 +262,12 @@ public class UIController : MonoBehaviour
             pauseText.text = " > ";
         }
 
-        // When the list is always visible, none of this runs, so the list and basket buttons are
-        // never unlocked by Update in that mode.
-        if (gameOn == true && listAlwaysVisible == false)
+        // When the list is always visible, only the peek button stays locked.
+        if (gameOn == true)
         {
             returnBasketButtonDisabler.interactable = true;
             
-            if (showList == false)
+            if (showList == false && listAlwaysVisible == false)
             {
                 // A peek is offered only while fewer than five have been used and the list is not
                 // currently open. For example, after the fifth peek listShown is 5, so the button
@@ -845,7 +844,7 @@ public class UIController : MonoBehaviour
             }
 
 
-            if (gameOn == false)
+            if (startButtonPressed == false)
             {
                 counterButton.SetActive(true);
             }

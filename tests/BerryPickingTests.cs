@@ -124,17 +124,19 @@ public class BerryPickingTests
     }
 
     [Fact]
-    public void TheTypedBridgeMessageFreezesTheGameThenHidesAndResumesAfterASecond()
+    public void TheTypedBridgeMessageFreezesTheGameThenHidesAndResumesAfterASecondAndIsOfferedAgainOnTheNextVisit()
     {
         using var host = new HostRun();
         string output = host.Run(Started + Click(28, 0) + "wait 8.2\nclick TypeBridgeMessageButton\nwait 0.5\nscreen\nshow DayNightCycle\n" +
-                                 "wait 2\nscreen\nshow DayNightCycle\nwait 0.6\nscreen\nwait 1\nshow DayNightCycle\n");
+                                 "wait 2\nscreen\nshow DayNightCycle\nwait 0.6\nscreen\nwait 1\nshow DayNightCycle\n" +
+                                 Click(20, 0) + "wait 3\n" + Click(28, 0) + "wait 3\nscreen\n");
         string[] s = Screens(output);
         Assert.Matches("text BridgeMessage \"\\(pla[^\"]*\"", s[1]);
         Assert.DoesNotContain("bridge msg)", s[1]);
         Assert.Contains("text BridgeMessage \"(placeholder bridge msg)\"", s[2]);
         Assert.DoesNotContain("BridgeMessage", s[3]);
         Assert.DoesNotContain("TypeBridgeMessageButton", s[3]);
+        Assert.Contains("text BridgeMessage \"(placeholder bridge msg)\"\nbutton TypeBridgeMessageButton", s[4]);
         int[] clock = Clock(output);
         Assert.Equal(clock[0], clock[1]);
         Assert.True(clock[2] > clock[1]);
@@ -169,12 +171,12 @@ public class BerryPickingTests
     }
 
     [Fact]
-    public void ErrandPopupClosesTheCompanionFollowsToItsStopSoundZonesPlayAndTheCameraFollows()
+    public void ErrandPopupClosesTheCompanionFollowsWithItsHintToItsStopSoundZonesPlayAndTheCameraFollows()
     {
         using var host = new HostRun();
         string output = host.Run(Started + Click(40, 0) + "wait 12\nscreen\nclick ErrandCloseButton\nclick SprayButton\nwait 3.1\n" +
                                  Click(50, 2) + "wait 3\nshow Companion\n" + Click(60, 0) + "wait 3\nscreen\nshow Companion\nshow Ducks\n" +
-                                 Click(68, 0) + "wait 2.5\nshow SoundZone\nshow Companion\nshow Main Camera\n" + Click(74, 0) +
+                                 Click(68, 0) + "wait 2.5\nshow SoundZone\nshow Companion\nshow Main Camera\nshow FollowHint\n" + Click(74, 0) +
                                  "wait 2\nshow SoundZone\n");
         string[] s = Screens(output);
         Assert.Contains("text ErrandText \"(placeholder errand)\"", s[1]);
@@ -186,6 +188,8 @@ public class BerryPickingTests
         Assert.NotEqual(companion[0], companion[1]);
         Assert.StartsWith("(58", companion[1]);
         Assert.Equal(companion[1], companion[2]);
+        Assert.Contains("text FollowHint \"(placeholder follow)\"", s[2]);
+        Assert.Contains("FollowHint: inactive", s[2]);
         Assert.Contains("Ducks: active", s[2]);
         Assert.Contains("sound SoundZone: Birdsong", s[2]);
         Assert.Contains("AudioSource playing Birdsong", s[2]);

@@ -42,12 +42,18 @@ public class KauppapeliTests
     public void EachFailedFieldGivesItsSentenceAndTheStartLocksAgain()
     {
         using var host = new HostRun();
-        string output = host.Run(Open + "click CalculateButton\nclick CountButton\nscreen\ntype SetAge 30\ntype SetWeight 70\ntype SetHeight 170\n" +
+        string output = host.Run(Open + "click CalculateButton\nclick CountButton\nscreen\n" +
+                                 "type SetAge 70\ntype SetWeight 45\ntype SetHeight 70\nclick CountButton\nshow Feedback\n" +
+                                 "type SetWeight 70\ntype SetHeight 250\nclick CountButton\nshow BMI\ntype SetAge 30\ntype SetWeight 70\ntype SetHeight 170\n" +
                                  "click CountButton\ntype SetWeight 201\ntype SetHeight 60\nclick CountButton\nscreen\n" +
                                  "click CalculateBackButton\nclick StartButton\nscreen\n");
         const string weight = "Syötä painosi", age = "Syötä ikäsi", height = "Syötä pituutesi";
         string empty = Between(output, "text Feedback", "\n");
         Assert.True(empty.Contains(weight) && empty.Contains(age) && empty.Contains(height), empty);
+        // Age 70 stands though the weight is wrong, and heights 70 and 250 are taken.
+        string weightOnly = Between(output, "Feedback: active", "\nCalculateCanvas/BMI");
+        Assert.True(weightOnly.Contains(weight) && !weightOnly.Contains(age) && !weightOnly.Contains(height), weightOnly);
+        Assert.Contains("Text \"Painoindeksisi: 11.20\"", output);
         string wrong = Between(output.Substring(output.IndexOf("input SetAge \"30\"")), "text Feedback", "\n");
         Assert.True(wrong.Contains(weight) && !wrong.Contains(age) && wrong.Contains(height), wrong);
         string[] check = HostRun.LastScreen(output);
@@ -115,8 +121,8 @@ public class KauppapeliTests
     {
         using var host = new HostRun();
         File.WriteAllText(host.Prefs, "{\"Score\":5}");
-        string output = host.Run(Win + "screen\nclick VictoryExitButton\nwait 0.02\nscreen\n", 5);
-        Assert.Contains("sound Win: win", output);
+        string output = host.Run(Win + "wait 1\nscreen\nclick VictoryExitButton\nwait 0.02\nscreen\n", 5);
+        Assert.Equal(2, output.Split("sound Win: win").Length);
         string victory = Between(output, "scene Kauppapeli", "scene SampleScene");
         Assert.Contains("text FinalPoints \"Pisteet: 40\"", victory);
         Assert.Contains("text FinalProteinInBasket \"Proteiinia: 268.0 g\"", victory);
@@ -168,14 +174,17 @@ public class KauppapeliTests
     }
 
     [Fact]
-    public void UntickedListToggleKeepsTheListInViewForTheWholeRun()
+    public void UntickedListToggleKeepsTheListInViewForTheWholeRunAndPauseAndBasketStillWork()
     {
         using var host = new HostRun();
-        string output = host.Run(Open + "click ListToggle\n" + Started.Substring(Open.Length) + "wait 30\nscreen\n", 5);
-        string[] run = HostRun.LastScreen(output);
+        string output = host.Run(Open + "click ListToggle\n" + Started.Substring(Open.Length) + "wait 30\nscreen\nclick PauseButton\nscreen\n", 5);
+        string[] run = HostRun.LastScreen(output.Substring(0, output.LastIndexOf("scene ")));
         Assert.Contains("toggle ListToggle off", run);
         Assert.Contains("text product4 \"Juusto\"", run);
         Assert.DoesNotContain(run, l => l.StartsWith("button ListButton"));
+        Assert.Contains("text PauseText \" I I \"", run);
+        Assert.Contains("button BasketButton", run);
+        Assert.Contains("text PauseText \" > \"", HostRun.LastScreen(output));
     }
 
     [Fact]
@@ -238,6 +247,7 @@ public class KauppapeliTests
         Assert.Contains("Basket (-13, -3.5, 0) Basket", output);
         string back = output.Substring(output.LastIndexOf("scene "));
         Assert.Contains("text PauseText \" I I \"", back);
+        Assert.DoesNotContain("button CalculateButton", back);
         Assert.Contains("Basket (-4, -3.5, 0) Basket", back);
     }
 

@@ -68,11 +68,14 @@ public class KokoamispeliTests
         using var host = new HostRun();
         // Wheel2 reaches only the lower edge of the back slot, so a touch at (-3, -0.5) is on Wheel1 alone.
         string output = host.Run(Start + Drag(-6, -6, -3, -1) + Drag(-2, -6, -3, -2.2) + "screen\nobjects Wheel\n" +
+                                 Drag(-3, -2.2, -3, -6) + "screen\n" +
                                  Drag(-3, -0.5, -3, 3.5) + Drag(6, -6, -1, 2) + Drag(-1, 2, 5, 6) + "objects\nscreen\n");
         string occupied = output.Substring(0, output.LastIndexOf("scene "));
-        Assert.Contains("text BackWheelText \"\" color green", occupied);
         Assert.Contains("text Wheel2Face \":-(\"", occupied);
         Assert.Contains("\nWheel2(Clone) (-3, -2.2, 0)", occupied);
+        // The refused wheel leaving the slot leaves Wheel1 attached.
+        Assert.Contains("text BackWheelText \"\" color green", HostRun.LastScreen(occupied));
+        Assert.Contains("text Wheel1Face \":-)\"", HostRun.LastScreen(occupied));
         string[] screen = HostRun.LastScreen(output);
         Assert.Contains("text BackWheelText \"\" color red", screen);
         Assert.Contains("text SaddleText \"\" color red", screen);

@@ -119,13 +119,15 @@ public class LabyrinttipeliTests
     }
 
     [Fact]
-    public void FifthGoalScoresFiveForEachPersonStandingPlusTheTimeLeft()
+    public void FifthGoalScoresFiveForEachPersonStandingPlusTheTimeLeftAndStopsTheClock()
     {
         using var host = new HostRun();
         File.WriteAllText(host.Prefs, "{\"WinState\":1}");
         string output = host.Run(Load + "click Toggle\nclick StartButton\n" + AllGoals(Ride("50 0", "59 0") + Ride("59 0", "79 0")) +
-                                 "screen\nclick SaveButton\nwait 0.02\n");
+                                 "screen\nwait 181\nscreen\nclick SaveButton\nwait 0.02\n");
         Assert.Contains("sound NpcGrunt", output);
+        Assert.Equal(2, output.Split("text monkaS \"179.5399\"").Length - 1);
+        Assert.DoesNotContain("GameOverText", output);
         // Four people standing, 5 each, and 179.54 s left on the clock.
         Assert.Contains("\"Score\":199", File.ReadAllText(host.Prefs));
     }

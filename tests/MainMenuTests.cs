@@ -67,11 +67,11 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void ResetScoreClearsThePerGameScoresButNotTheTotal()
+    public void ResetScoreClearsThePerGameScoresButNotTheTotalAlsoAfterAReturnToTheMenu()
     {
         using var host = new HostRun();
         File.WriteAllText(host.Prefs, "{\"Score\":40,\"StoreGameScore\":7}");
-        string output = host.Run("click MenuViewButton\nclick ResetScoreButton\nshow Score\nquit\n");
+        string output = host.Run("click MenuViewButton\nclick SampleSceneButton\nclick MenuViewButton\nclick ResetScoreButton\nshow Score\nquit\n");
         Assert.Contains("score = 0", output);
         string saved = File.ReadAllText(host.Prefs);
         Assert.Contains("\"StoreGameScore\":0", saved);

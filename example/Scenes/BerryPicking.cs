@@ -46,6 +46,7 @@ static class BerryPicking
         GameObject goToBridgeText = Text("GoToBridgeText", canvas, "(placeholder to bridge)").gameObject;
         GameObject goToDucksText = Text("GoToDucksText", canvas, "(placeholder to ducks)").gameObject;
         GameObject eveningMessage = Text("EveningMessage", canvas, "(placeholder evening)", false).gameObject;
+        GameObject followHint = Text("FollowHint", canvas, "(placeholder follow)", false).gameObject;
         GameObject endImage = Panel("EndImage", canvas, false);
         endImage.GetComponent<Image>().sprite = new Sprite("EndImage");
         GameObject warning = Panel("MosquitoWarning", canvas, false);
@@ -56,11 +57,9 @@ static class BerryPicking
 
         // The bridge's message; its button types it while the game is frozen, then it hides.
         GameObject beginMessage = Panel("BeginMessage", canvas, false);
-        TextMeshProUGUI bridgeText = Text("BridgeMessage", beginMessage, "(placeholder bridge msg)");
-        GameObject bridgeMessage = bridgeText.gameObject;
-        Add<TextTyper>(bridgeMessage, ("textComponent", bridgeText));
-        var bridgeTyper = bridgeMessage.AddComponent<BridgeTextTyper>();
-        Button("TypeBridgeMessageButton", bridgeMessage, bridgeTyper, nameof(BridgeTextTyper.StartTyping), "(placeholder bridge msg)");
+        Add<TextTyper>(beginMessage, ("textComponent", Text("BridgeMessage", beginMessage, "(placeholder bridge msg)")));
+        var bridgeTyper = beginMessage.AddComponent<BridgeTextTyper>();
+        Button("TypeBridgeMessageButton", beginMessage, bridgeTyper, nameof(BridgeTextTyper.StartTyping), "(placeholder bridge msg)");
 
         GameObject sprayCanvas = Canvas("SprayCanvas", false);
         Button sprayButton = Button("SprayButton", sprayCanvas, null, null);
@@ -122,7 +121,8 @@ static class BerryPicking
         GameObject companion = Obj("Companion", null, 50, 0, 2);
         Add<Rigidbody>(companion, ("isKinematic", true));
         Box(companion, 2, 1.6f, 2, true);
-        Add<FollowPlayer>(companion, ("player", grandma.transform), ("activateOnStopFollow", ducks), ("goToDucksText", goToDucksText));
+        Add<FollowPlayer>(companion, ("player", grandma.transform), ("activateOnStopFollow", ducks), ("goToDucksText", goToDucksText),
+            ("uiGameObject", followHint));
         GameObject stop = Obj("StopFollowTrigger", null, 60, 0, 0, "StopFollowTrigger");
         Box(stop, 2, 1.6f, 10, true);
 

@@ -10,8 +10,7 @@ static class SampleScene
         Camera();
         EventSystem();
 
-        GameObject scoreObject = Obj("Score");
-        Score score = scoreObject.AddComponent<Score>();
+        Obj("Score").AddComponent<Score>();
 
         GameObject canvas = Canvas("Canvas");
         var navigation = canvas.AddComponent<NavigationScript>();
@@ -28,7 +27,7 @@ static class SampleScene
         Button(nameof(NavigationScript.BerryPickingGame), map, navigation, nameof(NavigationScript.BerryPickingGame));
 
         GameObject points = UI("PointsHolder", canvas);
-        Add<ScoreGetter>(points, ("scoreText", Text("ScoreText", points)));
+        var scoreGetter = Add<ScoreGetter>(points, ("scoreText", Text("ScoreText", points)));
 
         Button("MenuViewButton", canvas, navigation, nameof(NavigationScript.toggleToMainMenuView));
         GameObject toMainMenu = UI("ToMainMenuHolder", canvas, false);
@@ -37,7 +36,7 @@ static class SampleScene
         Button("SettingsButton", mainMenuOnly, navigation, nameof(NavigationScript.toggleSettingsView));
         Button("InventoryButton", mainMenuOnly, navigation, nameof(NavigationScript.toggleInventory));
         GameObject helpButton = Button("HelpButton", mainMenuOnly, navigation, nameof(NavigationScript.toggleHelp)).gameObject;
-        Button("ResetScoreButton", mainMenuOnly, score, nameof(Score.ResetScore));
+        Button("ResetScoreButton", mainMenuOnly, scoreGetter, nameof(ScoreGetter.ResetScore));
         Button("SampleSceneButton", mainMenuOnly, navigation, nameof(NavigationScript.SampleScene));
 
         GameObject settings = Panel("SettingsHolder", canvas, false);
