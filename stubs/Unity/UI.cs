@@ -84,10 +84,10 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
 
+    /// <summary>Nothing reads whether an event was used, so Use keeps no state.</summary>
     public class BaseEventData
     {
-        public bool used { get; private set; }
-        public void Use() => used = true;
+        public void Use() { }
     }
 
     public class PointerEventData : BaseEventData
