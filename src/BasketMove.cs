@@ -45,10 +45,9 @@ public class BasketMove : MonoBehaviour
         if (UI.gameOn && isGrabbed)
         {
             Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            // Only the pointer x is clamped; the offset is added afterwards, so the basket can go
-            // past minX or maxX by the grab offset.
-            float newX = Mathf.Clamp(mousePosition.x, minX, maxX);
-            rb.MovePosition(new Vector2(newX + grabOffset.x, rb.position.y));
+            // The basket's own x, pointer plus grab offset, is kept between minX and maxX.
+            float newX = Mathf.Clamp(mousePosition.x + grabOffset.x, minX, maxX);
+            rb.MovePosition(new Vector2(newX, rb.position.y));
         }
     }
 

@@ -28,9 +28,10 @@ public class BridgeTextTyper : MonoBehaviour
     {
         if (isTyping)
         {
-            // Stopping early also skips the unfreeze at the end of the coroutine.
+            // Stopping early skips the unfreeze at the end of the coroutine, so it is done here.
             StopAllCoroutines();
             textTyper.ResetText();
+            Time.timeScale = 1f;
             isTyping = false;
         }
     }

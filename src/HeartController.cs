@@ -19,9 +19,9 @@ public class HeartController : MonoBehaviour
     {
         heartIcons = new Image[maxHearts];
 
-        // Starts from the parent's world position but assigns it as an anchored position, so each
-        // heart is offset by heartSpacing from the one before: 0, 75, 150 and so on along x.
-        Vector2 heartPosition = heartsParent.transform.position;
+        // The hearts are placed in the parent, the first at its anchor and each next one offset by
+        // heartSpacing from the one before: 0, 75, 150 and so on along x.
+        Vector2 heartPosition = Vector2.zero;
         for (int i = 0; i < maxHearts; i++)
         {
             Image heart = Instantiate(heartIconPrefab, heartsParent);

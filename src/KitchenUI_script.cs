@@ -28,6 +28,7 @@ public class KitchenUI_script : MonoBehaviour
     private bool isPlayerAtOven = false; // used to communicate that player is at oven
     private bool isGameWon = false; // used to communicate that game was completed
     private int currentRecipePath; // used to find the path of the current recipe to save it
+    private int shownTexts; // counts the messages shown, so only the newest one hides the holder
     /// <summary>
     /// Points start at 7, go up by 3 per addPoint and down by 1 per decreasePoint, never below 0.
     /// </summary>
@@ -102,12 +103,14 @@ public class KitchenUI_script : MonoBehaviour
     // show text when player is going to the oven
     private IEnumerator showText(string text) {
         helpText.text = text;
+        int shownText = ++shownTexts;
 
         infoPrompt_holder.SetActive(true);
-        // Overlapping calls share one holder, so an earlier coroutine can hide a newer message
-        // before its 5 seconds end.
+        // Overlapping calls share one holder, so a message hides it only if no newer one came.
         yield return new WaitForSeconds(5f);
-        infoPrompt_holder.SetActive(false);
+        if(shownText == shownTexts) {
+            infoPrompt_holder.SetActive(false);
+        }
 
     }
 

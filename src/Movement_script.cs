@@ -124,9 +124,8 @@ public class Movement_script : MonoBehaviour
         // The turn is applied only while the CharacterController is standing still.
         if(controller.velocity.magnitude == 0) {
             hasTurned = true;
-            // x and z come from quaternion components, not angles, and are passed to Rotate as
-            // degrees alongside turnFloat.
-            newRot = new Vector3(transform.rotation.x, turnFloat, transform.rotation.z);
+            // A pure turn about the y axis.
+            newRot = new Vector3(0f, turnFloat, 0f);
             transform.Rotate(newRot);
             hasTurned = false;
         }

@@ -352,9 +352,16 @@ public class MuistiPeliSettings : MonoBehaviour
         Vector3 initialPosition1 = cardToSwap1.transform.position;
         Vector3 initialPosition2 = cardToSwap2.transform.position;
 
-        // Animate the swap by interpolating positions
+        // Animate the swap by interpolating positions; a card destroyed meanwhile, by a new board
+        // or a way back, ends the swap.
         while (Time.time - swapStartTime < swapDuration)
         {
+            if (cardToSwap1 == null || cardToSwap2 == null)
+            {
+                isSwapping = false;
+                yield break;
+            }
+
             float t = (Time.time - swapStartTime) / swapDuration;
 
             // Move one card to the position of the other
@@ -367,8 +374,11 @@ public class MuistiPeliSettings : MonoBehaviour
 
 
         // Ensure the swap is complete by setting the final positions
-        cardToSwap1.transform.position = initialPosition2;
-        cardToSwap2.transform.position = initialPosition1;
+        if (cardToSwap1 != null && cardToSwap2 != null)
+        {
+            cardToSwap1.transform.position = initialPosition2;
+            cardToSwap2.transform.position = initialPosition1;
+        }
 
         // Reset the swapping state
         isSwapping = false;
@@ -422,9 +432,10 @@ public class MuistiPeliSettings : MonoBehaviour
 
     public void HideCards()
     {
+        // Matched cards may be destroyed while their list entries remain.
         foreach (GameObject obj in spawnedObjects)
         {
-            obj.SetActive(false);
+            if (obj != null) obj.SetActive(false);
         }
     }
 
@@ -432,7 +443,7 @@ public class MuistiPeliSettings : MonoBehaviour
     {
         foreach (GameObject obj in spawnedObjects)
         {
-            obj.SetActive(true);
+            if (obj != null) obj.SetActive(true);
         }
     }
 

@@ -181,8 +181,8 @@ public class NavigationScript : MonoBehaviour
         {
             Transform inventorySlotTransform = Instantiate(inventorySlot_template, inventoryTransform);
             RectTransform inventorySlotRectTransform = inventorySlotTransform.GetComponent<RectTransform>();
-            // Positions step by one unit, so with i from 0 to 2 slots sit at y 0, 1 and 2.
-            inventorySlotRectTransform.anchoredPosition = new Vector2(inventorySlot_template.localPosition.x, i * 1);
+            // Positions step by one slot, so with i from 0 to 2 slots sit at y 0, 1 and 2 heights.
+            inventorySlotRectTransform.anchoredPosition = new Vector2(inventorySlot_template.localPosition.x, i * inventorySlotRectTransform.sizeDelta.y);
             inventorySlotTransform.gameObject.SetActive(true);
         }
 
@@ -190,7 +190,7 @@ public class NavigationScript : MonoBehaviour
         {
             Transform inventorySlotTransform = Instantiate(inventorySlot_template, inventoryTransform);
             RectTransform inventorySlotRectTransform = inventorySlotTransform.GetComponent<RectTransform>();
-            inventorySlotRectTransform.anchoredPosition = new Vector2(x * 1, inventorySlot_template.localPosition.y);
+            inventorySlotRectTransform.anchoredPosition = new Vector2(x * inventorySlotRectTransform.sizeDelta.x, inventorySlot_template.localPosition.y);
             inventorySlotTransform.gameObject.SetActive(true);
         }
     }

@@ -35,7 +35,7 @@ public class ObjectFollowTouch : MonoBehaviour
                 // to it.
                 touchOffset = transform.position - touchPoint;
             }
-            else if (touch.phase == TouchPhase.Ended && touch.fingerId == touchID)
+            else if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == touchID)
             {
                 isTouchDown = false;
                 touchID = -1;
@@ -44,8 +44,7 @@ public class ObjectFollowTouch : MonoBehaviour
 
         if (isTouchDown)
         {
-            // Reads touch 0 again, so if the touch count drops to zero while dragging this call
-            // throws.
+            // Reads touch 0 again; a drag ends with its touch, ended or cancelled, so a touch is there.
             Vector3 touchPoint = mainCamera.ScreenToWorldPoint(Input.GetTouch(0).position);
             touchPoint.z = 0;
             transform.position = touchPoint + touchOffset;

@@ -17,9 +17,8 @@ public class PlayAudio : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.CompareTag("Player"))
+        if (other.CompareTag("Player") && audioSource != null)
         {
-            // Stop is called without the null check used on entry.
             audioSource.Stop();
         }
     }

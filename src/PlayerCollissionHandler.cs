@@ -27,8 +27,7 @@ public class PlayerCollissionHandler : MonoBehaviour
         playerAnimator = player.GetComponent<Animator>();
         clickToMoveScript = player.GetComponent<ClickToMove>();
         playerTwinklingEffect = GetComponent<PlayerTwinklingEffect>();
-        // This local variable shadows the field, so the field keeps its Inspector value.
-        ButtonClickHandler buttonClickHandler = GetComponent<ButtonClickHandler>();
+        buttonClickHandler = GetComponent<ButtonClickHandler>();
     }
 
     private void OnTriggerEnter(Collider other)
@@ -87,8 +86,8 @@ public class PlayerCollissionHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// After 3 s the spray UI is hidden and movement restored, but only if the serialized handler
-    /// is set.
+    /// After 3 s the spray UI is hidden and movement restored, but only if the player has a
+    /// ButtonClickHandler.
     /// </summary>
     private IEnumerator DeactivateGameObjectToActivate()
     {

@@ -19,8 +19,6 @@ public class PlayerTwinklingEffect : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // This guard applies only to its own trigger; StartTwinklingEffect can still start a
-        // second coroutine.
         if (other.CompareTag("Npc") && !isTwinkling)
         {
             StartTwinklingEffect();
@@ -29,7 +27,11 @@ public class PlayerTwinklingEffect : MonoBehaviour
 
     public void StartTwinklingEffect()
     {
-        StartCoroutine(TwinkleEffect());
+        // One blink at a time, whether this trigger or the collision handler asks first.
+        if (!isTwinkling)
+        {
+            StartCoroutine(TwinkleEffect());
+        }
     }
 
     private IEnumerator TwinkleEffect()

@@ -95,7 +95,8 @@ public class SaveGame : MonoBehaviour
         audioMixer.SetFloat("volume", volumeValue);
 
         // Load sound
-        areSoundsOn = Convert.ToBoolean(PlayerPrefs.GetInt("SoundsOn"));
+        // Sounds are on until the player turns them off, as areSoundsOn starts.
+        areSoundsOn = Convert.ToBoolean(PlayerPrefs.GetInt("SoundsOn", 1));
         setSliderByBoolean(volume_slider, areSoundsOn);
 
         // load font

@@ -37,11 +37,11 @@ public class TouchMovement : MonoBehaviour
                         isTouchDown = true;
                         // The finger id is stored so only that finger's release ends the drag.
                         touchID = touch.fingerId;
-                        initialTouchX = touch.position.x;
+                        initialTouchX = mainCamera.ScreenToWorldPoint(touch.position).x;
                         initialObjectPosition = transform.position;
                     }
                 }
-                else if (touch.phase == TouchPhase.Ended)
+                else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
                     if (touch.fingerId == touchID)
                     {
@@ -57,9 +57,8 @@ public class TouchMovement : MonoBehaviour
 
                 if (touch.fingerId == touchID)
                 {
-                    // Screen pixel distance is added directly to the world position, so movement
-                    // scale depends on screen resolution and camera size.
-                    float deltaPositionX = touch.position.x - initialTouchX;
+                    // The camera turns the touch into world units, so the object follows the finger.
+                    float deltaPositionX = mainCamera.ScreenToWorldPoint(touch.position).x - initialTouchX;
                     Vector3 newPosition = initialObjectPosition + new Vector3(deltaPositionX, 0f, 0f);
                     transform.position = newPosition;
                 }

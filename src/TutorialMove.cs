@@ -145,8 +145,10 @@ public class TutorialMove : MonoBehaviour
     {
         ResetTutorial();
 
-        // Cancels stage changes still scheduled from an earlier run so they can't jump a restarted
-        // tutorial ahead.
+        // Cancels stage changes and food spawns still scheduled from an earlier run so they can't
+        // jump a restarted tutorial ahead or drop a stale food into it.
+        CancelInvoke("SpawnTutorialFood");
+        CancelInvoke("SpawnRandomTutorialFoods");
         CancelInvoke("StageOne");
         CancelInvoke("StageTwo");
         CancelInvoke("StageThree");
@@ -166,8 +168,9 @@ public class TutorialMove : MonoBehaviour
         // The pause button stays disabled until stage three teaches pausing.
         pauseButton.interactable = false;
         basketCleared = false;
-        // Sticky points reset here so stage five's threshold is counted from zero on each run.
+        // Sticky points and the foods of stage three reset here so each run counts from zero.
         stickyScript.points = 0;
+        fallcount = 0;
         tutorialPointsText.text = "Pisteet: ";
         tutorialFeedbackBackground.SetActive(false);
         tutorialPointsBackground.SetActive(false);
@@ -275,7 +278,8 @@ public class TutorialMove : MonoBehaviour
             if (!thirdTask)
             {
                 // Up to 11 foods fall while waiting for the player to pause; after that StageThree
-                // is invoked again only to reset the text and flags, and fallcount is not cleared.
+                // is invoked again only to reset the text and flags, and fallcount is cleared only
+                // when the tutorial starts again.
                 if (fallcount < 11 && !itemFalling)
                 {
                     Invoke("SpawnTutorialFood", 2f);
@@ -402,11 +406,10 @@ public class TutorialMove : MonoBehaviour
         {
 
             Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            // The clamp applies to the cursor before the grab offset is added, so the basket
-            // itself can end up past minX or maxX.
-            float constrainedX = Mathf.Clamp(mousePosition.x, minX, maxX);
+            // The basket's own x, cursor plus grab offset, is kept between minX and maxX.
+            float constrainedX = Mathf.Clamp(mousePosition.x + grabOffset.x, minX, maxX);
 
-            transform.position = new Vector2(constrainedX + grabOffset.x, rb.position.y);
+            transform.position = new Vector2(constrainedX, rb.position.y);
 
             // Moving more than 3 units from the start position counts as completing the first
             // task.
@@ -425,10 +428,14 @@ public class TutorialMove : MonoBehaviour
     public void SpawnTutorialFood()
     {
         // No food spawns while the help screen is open or the tutorial canvas is closed;
-        // itemFalling stays true in that case.
+        // itemFalling is then cleared, so Update asks for the food again once the stage runs.
         if (tutorialFood != null && UI.tutorialCanvasIsOn == true && UI.showHelp == false)
         {
             currentFood = Instantiate(tutorialFood, tutorialFoodSpawn.position, Quaternion.identity).GetComponent<TutorialFood>();
+        }
+        else
+        {
+            itemFalling = false;
         }
     }
 

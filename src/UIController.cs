@@ -876,8 +876,8 @@ public class UIController : MonoBehaviour
             }
 
             // On closing, showHelp is false, so Pause() toggles gameOn. A run that was playing
-            // before help resumes.
-            if (tutorialOn == false)
+            // before help resumes; one the player had paused stays paused.
+            if (tutorialOn == false && pauseButtonPressed == false)
             {
                 Pause();
                 pauseButtonPressed = false;
@@ -886,6 +886,13 @@ public class UIController : MonoBehaviour
             // This runs last so the flags set above see the state from before help, and
             // previousCanvas is still the canvas that was open under help.
             ShowPreviousCanvas();
+
+            // ShowPreviousCanvas hides the tutorial basket with the canvases, so a tutorial under
+            // help gets it back here.
+            if (tutorialOn == true)
+            {
+                tutorialBasket.SetActive(true);
+            }
         }
     }
 

@@ -100,6 +100,8 @@ public class KauppapeliTests
         string first = output.Substring(0, output.IndexOf("scene "));
         Assert.Contains("Basket (8, -3.5, 0) Basket\nBasket/Maito (8, -3.5, 0) InBasket\n", first);
         Assert.Contains("sound Ambience: ambience\nsound PickUp: pickup\nsound Correct: correct\n", first);
+        Assert.Contains("\nMainCanvas/HeartSystem/Heart(Clone) (-8, 4, 0)", first);
+        Assert.Contains("\nMainCanvas/HeartSystem/Heart(Clone) (67, 4, 0)", first);
         string list = Between(output, "scene ", "sound PickUp");
         Assert.Contains("text Points \"Pisteet: 7\"", list);
         Assert.Contains("text ProteinInBasket \"Proteiinia: 33.0 g\"", list);
@@ -239,16 +241,19 @@ public class KauppapeliTests
     {
         using var host = new HostRun();
         string output = host.Run(Started + "touch began 0 -3.5\ntouch moved -4 -3.5\ntouch ended -4 -3.5\nclick HelpButton\nscreen\n" +
-                                 "objects Basket\nwait 2\nclick HelpButton\nscreen\nobjects Basket\n", 5);
+                                 "objects Basket\nwait 2\nclick HelpButton\nscreen\nobjects Basket\n" +
+                                 "click PauseButton\nclick HelpButton\nclick HelpButton\nscreen\n", 5);
         string help = Between(output, "scene ", "Basket (");
         Assert.Contains("text HelpText", help);
         Assert.Contains("button MenuButton (locked)", help);
         Assert.DoesNotContain("text Points", help);
         Assert.Contains("Basket (-13, -3.5, 0) Basket", output);
-        string back = output.Substring(output.LastIndexOf("scene "));
-        Assert.Contains("text PauseText \" I I \"", back);
-        Assert.DoesNotContain("button CalculateButton", back);
-        Assert.Contains("Basket (-4, -3.5, 0) Basket", back);
+        string[] screens = output.Split("scene Kauppapeli\n");
+        Assert.Contains("text PauseText \" I I \"", screens[2]);
+        Assert.DoesNotContain("button CalculateButton", screens[2]);
+        Assert.Contains("Basket (-4, -3.5, 0) Basket", screens[2]);
+        // A run the player paused stays paused when help shuts.
+        Assert.Contains("text PauseText \" > \"", screens[3]);
     }
 
     [Fact]
@@ -332,5 +337,15 @@ public class KauppapeliTests
         string output = host.Run(ToStageFive + "show tutorialPointsText\nwait 3\nshow tutorialPointsText\n");
         Assert.Contains("Text \"Pisteet: 2\"", output);
         Assert.EndsWith("Text \"Pisteet: 0\" size 36 color white face white\n", output);
+    }
+
+    [Fact]
+    public void HelpDuringTheTutorialGivesTheBasketBackAndTheFoodStillFalls()
+    {
+        using var host = new HostRun();
+        string output = host.Run(Open + "click TutorialButton\n" + Away + "wait 5\n" + Under + "wait 1\nclick HelpButton\nwait 5\n" +
+                                 "click HelpButton\nwait 8\nobjects\n");
+        Assert.Contains("\nTutorialBasket (0, -3.5, 0) Untagged\n", output);
+        Assert.Contains("\ntutorialFood(Clone) (0, ", output);
     }
 }

@@ -29,10 +29,13 @@ public class KokoamispeliTests
         using var host = new HostRun();
         string output = host.Run("click BuildingGame\nmouse down 4 3\nmouse up 9 9\nclick StartButton\n" +
                                  "touch began -6 -6.5\ntouch moved -4 -3.5\nshow Wheel1(Clone)\n" +
-                                 "touch ended -4 -3.5\ntouch moved 0 0\nobjects\n");
+                                 "touch ended -4 -3.5\ntouch moved 0 0\nobjects\n" +
+                                 "touch began -4 -3.5\ntouch canceled -4 -3.5\nwait 0.1\ntouch moved 0 0\nobjects Wheel\n");
         Assert.Contains("\nBicycle(Clone) (4, 3, 0)", output);
         Assert.Contains("Wheel1(Clone): active, position (-4, -3, 0)", output);
         Assert.Contains("\nWheel1(Clone) (-4, -3, 0)", output);
+        // A cancelled touch ends the drag as an ended one does.
+        Assert.EndsWith("\nWheel1(Clone) (-4, -3, 0) Wheel\nWheel2(Clone) (-2, -6, 0) Wheel\n", output);
     }
 
     [Fact]

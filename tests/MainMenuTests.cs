@@ -28,6 +28,8 @@ public class MainMenuTests
         Assert.Contains("button CloseInventoryButton", opened);
         Assert.Contains("button CloseHelpButton", opened);
         Assert.Equal(6, opened.Split("InventorySlotTemplate(Clone)").Length - 1);
+        Assert.Contains("InventorySlotTemplate(Clone) (0, 200, 0)", opened);
+        Assert.Contains("InventorySlotTemplate(Clone) (200, 0, 0)", opened);
         string[] shut = HostRun.LastScreen(output);
         Assert.DoesNotContain("button SettingsButton", shut);
         Assert.DoesNotContain("slider SoundSlider", shut);

@@ -130,13 +130,12 @@ static class BerryPicking
         Box(soundZone, 6, 1.6f, 10, true);
         Add<PlayAudio>(soundZone, ("audioSource", Sound(soundZone, "Birdsong")));
 
-        // Grandma's scripts; the collision handler comes before the twinkling so that it starts the twinkle.
+        // Grandma's scripts: walking, the mosquito's hold and blink, the spray and the crouch.
         var clickToMove = Add<ClickToMove>(grandma, ("bridgePuzzle", bridgePuzzle), ("missingWood", plank), ("clickParticleEffect", particles));
         var collisions = Add<PlayerCollissionHandler>(grandma, ("canvasWithButtonSpray", sprayCanvas), ("spray", sprayCan),
             ("audioSource", spraySound), ("mosquitoSource", buzz));
         grandma.AddComponent<PlayerTwinklingEffect>();
         var spray = Add<ButtonClickHandler>(grandma, ("gameObjectToActivate", sprayCloud), ("playerCollissionHandler", collisions));
-        Set(collisions, "buttonClickHandler", spray);
         grandma.AddComponent<Crouch>();
         sprayButton.onClick.AddPersistentListener(spray, nameof(ButtonClickHandler.OnButtonClick));
 

@@ -87,7 +87,8 @@ static class Kauppapeli
         GameObject list = Panel("ShoppingList", main);
         for (int i = 1; i <= 4; i++) Text($"product{i}", list);
         Panel("tausta", main);
-        GameObject hearts = UI("HeartSystem", main);
+        // The hearts line up from the top left corner.
+        GameObject hearts = UI("HeartSystem", main, true, -8, 4);
         Add<HeartController>(hearts, ("heartIconPrefab", Prefab(Panel("Heart", null)).GetComponent<Image>()), ("heartsParent", hearts.transform));
         Text("Selitys", main);
 

@@ -55,7 +55,9 @@ static class SampleScene
 
         GameObject inventory = Panel("InventoryHolder", canvas, false);
         GameObject slots = UI("InventorySlots", inventory);
-        GameObject template = Panel("InventorySlotTemplate", slots);
+        // A blank slot, 100 units square, that the inventory's slots are made from.
+        GameObject template = UI("InventorySlotTemplate", slots, true, 0, 0, 100, 100);
+        template.AddComponent<UnityEngine.UI.Image>();
         Button("CloseInventoryButton", inventory, navigation, nameof(NavigationScript.toggleInventory));
 
         GameObject help = Panel("HelpInfoHolder", canvas, false);
