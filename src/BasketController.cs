@@ -134,11 +134,11 @@ public class BasketController : MonoBehaviour
                 badObjects = new string[] { };
             }
 
-            if (list.array1 != null && savedFoodArray != null)
+            if (list.selectedFoodArray != null && savedFoodArray != null)
             {
                 // Intersect removes duplicates, so catching the same listed item twice still
                 // scores once.
-                commonObjects = list.array1.Select(obj => obj.name)
+                commonObjects = list.selectedFoodArray.Select(obj => obj.name)
                 .Intersect(savedFoodArray.Select(obj => obj.name))
                 .ToArray();
             }

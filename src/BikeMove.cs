@@ -91,9 +91,9 @@ public class BikeMove : MonoBehaviour
             bikeLogic.infoHider = true;
             bikeLogic.timeTrialStopper = true;
             goal = false;
-            foreach (var lock1 in ugandanLocks)
+            foreach (var gateLock in ugandanLocks)
             {
-                lock1.SetActive(true);
+                gateLock.SetActive(true);
             }
         }
 

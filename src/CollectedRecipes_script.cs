@@ -125,12 +125,12 @@ public class CollectedRecipes_script : MonoBehaviour
             // The separator must never appear inside a recipe text, or one saved recipe would
             // split into several.
             string[] recipes = PlayerPrefs.GetString("SavedRecipes").Split("###", System.StringSplitOptions.None);
-            foreach(string savedRecipe_script in recipes)
+            foreach(string savedRecipe in recipes)
             {
-                collectedRecipes.Add(savedRecipe_script);
+                collectedRecipes.Add(savedRecipe);
 
                 // used to enable new buttons when opening the recipe book
-                string[] recipeSplit = savedRecipe_script.Split(' ', System.StringSplitOptions.None);
+                string[] recipeSplit = savedRecipe.Split(' ', System.StringSplitOptions.None);
                 // Duplicates are tolerated here because setButtonsActive only enables buttons, it
                 // never toggles them.
                 buttonName.Add(recipeSplit[0].Trim());

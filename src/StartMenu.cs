@@ -10,7 +10,7 @@ using TMPro;
 /// </summary>
 public class StartMenu : MonoBehaviour
 {
-    BikeLogic bikemove;
+    BikeLogic bikeLogic;
     GameObject bell;
     public GameObject timer;
     private string winStateKey = "WinState";
@@ -25,7 +25,7 @@ public class StartMenu : MonoBehaviour
     {
         homeButton = GameObject.Find("ToMainMenu_holder");
         timer = GameObject.Find("Toggle");
-        bikemove = FindObjectOfType<BikeLogic>();
+        bikeLogic = FindObjectOfType<BikeLogic>();
         // A 180 s budget; it is not reset, so restarts keep the remaining time.
         time = 180;
         timerText.SetActive(false);
@@ -39,7 +39,7 @@ public class StartMenu : MonoBehaviour
     {
         // Counts only while the run is on, not paused by BikeLogic, and with the home button
         // hidden, which StartGame does.
-        if (isRunning == true && bikemove.timeTrialStopper == false && !homeButton.activeSelf)
+        if (isRunning == true && bikeLogic.timeTrialStopper == false && !homeButton.activeSelf)
         {
             timerText.SetActive(true);
             time = time - Time.deltaTime;

@@ -12,7 +12,7 @@ public class UpdateList : MonoBehaviour
     // for the food list
     internal TextMeshProUGUI product1, product2, product3, product4;
     public GameObject[] goodFoods;
-    internal GameObject[] array1; // array of game objects from food list
+    internal GameObject[] selectedFoodArray; // array of game objects from food list
 
     public List<GameObject> selectedFoods = new List<GameObject>(); // list of food items
     private BasketController basket;
@@ -63,9 +63,9 @@ public class UpdateList : MonoBehaviour
                 i--;
             }
         }
-        // GetCorrespondingObject searches array1, so it must be filled before the first Update
-        // runs.
-        array1 = selectedFoods.ToArray(); //converting list to array
+        // GetCorrespondingObject searches selectedFoodArray, so it must be filled before the first
+        // Update runs.
+        selectedFoodArray = selectedFoods.ToArray(); //converting list to array
     }
     private void Update()
     {
@@ -102,12 +102,12 @@ public class UpdateList : MonoBehaviour
     private GameObject GetCorrespondingObject(TextMeshProUGUI product)
     {
         // Matching is exact and case-sensitive; duplicate names resolve to the first match in
-        // array1.
+        // selectedFoodArray.
         string productName = product.text;
 
-        // LINQ is used to find the first foodItems element that matches the
+        // LINQ is used to find the first selectedFoodArray element that matches the
         // product's name and return it, or null if no such object is found
-        return array1.FirstOrDefault(obj => obj.name == productName);
+        return selectedFoodArray.FirstOrDefault(obj => obj.name == productName);
     }
 
     private bool IsInBasket(GameObject product)
