@@ -45,9 +45,9 @@ public class BikeLogic : MonoBehaviour
         // The panels are found while still active and hidden afterwards; GameObject.Find does not
         // return inactive objects.
         infoBox.SetActive(false);
-        gameOver.gameObject.SetActive(false);
-        gameWon.gameObject.SetActive(false);
-        gameCompleted.gameObject.SetActive(false);
+        gameOver.SetActive(false);
+        gameWon.SetActive(false);
+        gameCompleted.SetActive(false);
         currentPoints = 0.0f;
         bikeMove = FindAnyObjectByType<BikeMove>();
     }
@@ -71,7 +71,7 @@ public class BikeLogic : MonoBehaviour
                 {
                     goalReached = true;
                     levelManager.ChangeLevel(floorCounter);
-                    gameWon.gameObject.SetActive(true);
+                    gameWon.SetActive(true);
                     timeTrialStopper = true;
                     infoHider = true;
                 }
@@ -95,7 +95,7 @@ public class BikeLogic : MonoBehaviour
                 {
                     timeTrialStopper = true;
                     crowdCheer.Play();
-                    gameCompleted.gameObject.SetActive(true);
+                    gameCompleted.SetActive(true);
                     startMenu.PlayerWinsGame();
                 }
                 // Clears the flag so a single goal is counted only once.
@@ -104,7 +104,7 @@ public class BikeLogic : MonoBehaviour
 
             if (startMenu.time <= 0)
             {
-                gameOver.gameObject.SetActive(true);
+                gameOver.SetActive(true);
             }
         }
     }
@@ -120,7 +120,7 @@ public class BikeLogic : MonoBehaviour
         // LevelManager has no entry for, the scene at build index 2 reloads.
         if (startMenu.time >= 0 && floorCounter >= 0)
         {
-            gameOver.gameObject.SetActive(false);
+            gameOver.SetActive(false);
             levelManager.ChangeLevel(floorCounter);
             infoHider = false;
             timeTrialStopper = false;
@@ -137,7 +137,7 @@ public class BikeLogic : MonoBehaviour
     public void HideGameWon()
     {
         goalReached = false;
-        gameWon.gameObject.SetActive(false);
+        gameWon.SetActive(false);
         timeTrialStopper = false;
         infoHider = false;
 

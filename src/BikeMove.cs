@@ -84,8 +84,8 @@ public class BikeMove : MonoBehaviour
         if (this.gameObject != null && collision.collider.CompareTag("OutOfBounds"))
         {
             bikeLogic.audioSource.Play();
-            bikeLogic.gameOver.gameObject.SetActive(true);
-            bikeLogic.gameOver.gameObject.GetComponentInChildren<TextMeshProUGUI>().enabled = true;
+            bikeLogic.gameOver.SetActive(true);
+            bikeLogic.gameOver.GetComponentInChildren<TextMeshProUGUI>().enabled = true;
             // Pauses goal handling and the timer; the lock gates are turned back on so the retry
             // starts with gates closed.
             bikeLogic.infoHider = true;

@@ -120,7 +120,7 @@ public class Counter : MonoBehaviour
             {
                 // Height arrives in centimetres; 170 becomes 1.70 m, and 70 kg then gives BMI
                 // 24.22.
-                float heightInMeters = (float)height / 100;
+                float heightInMeters = height / 100;
                 bmi = CalculateBMI(weight, heightInMeters);
                 bmiText.text = "Painoindeksisi: " + bmi.ToString("0.00");
             }

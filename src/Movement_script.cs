@@ -99,7 +99,7 @@ public class Movement_script : MonoBehaviour
         KitchenUI_script.instance.hideRotationButtons();
 
         // The oven is recognized only by this exact GameObject name.
-        if(teleportPoint.gameObject.name == "Sphere (2)") {
+        if(teleportPoint.name == "Sphere (2)") {
             KitchenUI_script.instance.IsPlayerAtOven = true;
         }
     }

@@ -82,7 +82,7 @@ public class SaveGame : MonoBehaviour
         // Save high score only
         if (Score.instance.score > PlayerPrefs.GetFloat("HighScore", 0f))
         {
-            PlayerPrefs.SetFloat("HighScore", (float) Score.instance.score);
+            PlayerPrefs.SetFloat("HighScore", Score.instance.score);
         }
 
         PlayerPrefs.Save();

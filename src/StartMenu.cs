@@ -57,7 +57,7 @@ public class StartMenu : MonoBehaviour
     void UpdateToggleButtonVisibility()
     {
         // The timer toggle is shown only after the game has been won once.
-        timer.gameObject.SetActive(winState);
+        timer.SetActive(winState);
     }
     public void PlayerWinsGame()
     {

@@ -248,7 +248,7 @@ public class UIController : MonoBehaviour
 
         if (proteinScript.proteinPointsGiven == true)
         {
-            proteinText.GetComponent<TextMeshProUGUI>().faceColor = Color.green;
+            proteinText.faceColor = Color.green;
             proteinText.text = "Päivittäinen proteiinintarve saavutettu";
         }
 
@@ -805,8 +805,8 @@ public class UIController : MonoBehaviour
 
             helpCanvasIsOn = true;
             previousBasketLocation = basket.transform.position;
-            pauseButton.GetComponent<Button>().interactable = false;
-            menuButton.GetComponent<Button>().interactable = false;
+            pauseButton.interactable = false;
+            menuButton.interactable = false;
             
             calculateCanvas.SetActive(false);
             proteinText.enabled = false;
@@ -828,8 +828,8 @@ public class UIController : MonoBehaviour
         else if (showHelp == false)
         {
             helpCanvasIsOn = false;
-            pauseButton.GetComponent<Button>().interactable = true;
-            menuButton.GetComponent<Button>().interactable = true;
+            pauseButton.interactable = true;
+            menuButton.interactable = true;
             proteinText.enabled = true;
             if (mainCanvasIsOn == true && gameOn == true)
             {
