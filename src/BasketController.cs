@@ -53,8 +53,7 @@ public class BasketController : MonoBehaviour
         // list arrays.
         objectsArray = GameObject.FindGameObjectsWithTag("InBasket").Select(obj =>
         {
-            string name = obj.name.Replace("(Clone)", "");
-            obj.name = name;
+            obj.name = obj.name.Replace("(Clone)", "");
             return obj;
         }).ToArray();
     }

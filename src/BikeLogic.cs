@@ -81,7 +81,6 @@ public class BikeLogic : MonoBehaviour
                 {
                     for (int i = 0; i < foundObjects.Length; i++)
                     {
-                        GameObject obj = foundObjects[i];
                         currentPoints += 5;
                     }
                     if (startMenu.isRunning)

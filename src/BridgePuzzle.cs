@@ -115,8 +115,7 @@ public class BridgePuzzle : MonoBehaviour
     {
         if (objectiveText != null)
         {
-            string objectiveTextValue = isPieceFound ? "Lankku: 1/1" : "Lankku: 0/1";
-            objectiveText.text = objectiveTextValue;
+            objectiveText.text = isPieceFound ? "Lankku: 1/1" : "Lankku: 0/1";
         }
     }
 }

@@ -287,10 +287,9 @@ public class MuistiPeliSettings : MonoBehaviour
         // the spawn needs at least 2 × selectedAmount children.
         for (int i = 0; i < selectedAmount; i++)
         {
-            int pairIndex = i; // Use pair index for selection
             int spawnIndex = i * 2; // Calculate spawn point index
 
-            GameObject pair = selectedPairs[pairIndex];
+            GameObject pair = selectedPairs[i];
             Vector3 spawnPosition1 = spawnPoints[spawnIndex].position;
             Vector3 spawnPosition2 = spawnPoints[spawnIndex + 1].position;
 

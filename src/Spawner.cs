@@ -30,7 +30,6 @@ public class Spawner : MonoBehaviour
         UI = FindObjectOfType<UIController>();
         list = FindObjectOfType<UpdateList>();
         basket = FindObjectOfType<BasketController>();
-        UI = FindObjectOfType<UIController>();
         // One counter per prefab; this array must stay index-aligned with foodPrefabs, which
         // RemoveFoodObject keeps.
         instantiationCounts = new int[foodPrefabs.Length]; // Initialize the array to track counts
@@ -64,22 +63,20 @@ public class Spawner : MonoBehaviour
                 }
 
                 // Remove the "(Clone)" part from the name if it exists
-                string trimmedName = spawnedObject.name.Replace("(Clone)", "");
-                spawnedObject.name = trimmedName;
+                spawnedObject.name = spawnedObject.name.Replace("(Clone)", "");
 
                 // Add the spawned foodPrefab to the objectsArray
                 if (basket != null)
                 {
                     // Fills the first empty slot; when the array is full the new food is not
                     // recorded.
-                    GameObject[] objectsArray = basket.objectsArray; // Temporary reference
-                    if (objectsArray != null)
+                    if (basket.objectsArray != null)
                     {
-                        for (int i = 0; i < objectsArray.Length; i++)
+                        for (int i = 0; i < basket.objectsArray.Length; i++)
                         {
-                            if (objectsArray[i] == null)
+                            if (basket.objectsArray[i] == null)
                             {
-                                objectsArray[i] = spawnedObject;
+                                basket.objectsArray[i] = spawnedObject;
                                 break;
                             }
                         }

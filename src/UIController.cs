@@ -970,7 +970,6 @@ public class UIController : MonoBehaviour
     /// </summary>
     void ToggleList()
     {
-        bool isActive = shoppingList.activeSelf;
         showList = !showList;
         
         if (shoppingList != null)

@@ -46,8 +46,6 @@ public class Workout : MonoBehaviour
 
     void playerPrepared()
     {
-        // For example, 900 frames at 30 fps make 30 s; the result is not used.
-        float totalSeconds = videoPlayer.frameCount / videoPlayer.frameRate;
         videoPlayer_slider.maxValue = videoPlayer.frameCount;
     }
 
