@@ -14,7 +14,7 @@ public class ObjectSpawner : MonoBehaviour
     UIScript uiscript;
 
     public GameObject bicycle;
-    int spawncount = 0;
+    int spawnCallCount = 0;
     public Transform mainPoint;
 
     // Start is called before the first frame update
@@ -25,7 +25,7 @@ public class ObjectSpawner : MonoBehaviour
     public void SpawnBikeParts()
     {
         // Spawns only on the first call; later calls just increase the counter.
-        if (spawncount == 0)
+        if (spawnCallCount == 0)
         {
             Instantiate(bicycle, mainPoint.position, Quaternion.identity);
 
@@ -55,6 +55,6 @@ public class ObjectSpawner : MonoBehaviour
             }
         }
 
-        spawncount++;
+        spawnCallCount++;
     }
 }

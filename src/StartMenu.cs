@@ -44,7 +44,7 @@ public class StartMenu : MonoBehaviour
             timerText.SetActive(true);
             time = time - Time.deltaTime;
             // Shows the raw float, so many decimals appear.
-            timerText.GetComponent<TextMeshProUGUI>().text = (time).ToString();
+            timerText.GetComponent<TextMeshProUGUI>().text = time.ToString();
         }
     }
 
